@@ -1,0 +1,17 @@
+using System.Windows;
+using DesktopDictation.Controls.OptionsDialog;
+using DesktopDictation.Options;
+using DesktopDictation.Properties;
+
+namespace DesktopDictation.Option
+{
+    public class CranialNerveHelper : ComboBoxPropertyHelper
+    {
+
+        public override ITypedProperty getTypedProperty()
+        {
+            var aProp = new CranialNerveFormat();
+            return aProp;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using DesktopDictation.Controls.OptionsDialog;
+using DesktopDictation.Options;
+using DesktopDictation.Properties;
+
+namespace DesktopDictation.Option
+{
+    public class MeasurementAreaHelper : ComboBoxPropertyHelper
+    {
+
+        /// <summary>
+        /// Supplies the measurement area property that backs this drop-down.
+        /// </summary>
+        public override ITypedProperty getTypedProperty()
+        {
+            var aProp = new MeasurementArea();
+            return aProp;
+        }
+    }
+}
