@@ -28,13 +28,13 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             {
                 // Open only creates the base and Client folders; the Server folder must already
                 // exist or Write returns false.
-                if (Directory.Exists(@"\\fileshare.example\C$\SampleUser\FileBasedCommunication") == false)
+                if (Directory.Exists(FileBasedCommunicationChannelConstant.CommunicationRootFolder) == false)
                 {
-                    Directory.CreateDirectory(@"\\fileshare.example\C$\SampleUser\FileBasedCommunication");
+                    Directory.CreateDirectory(FileBasedCommunicationChannelConstant.CommunicationRootFolder);
                 }
-                if (Directory.Exists(@"\\fileshare.example\C$\SampleUser\FileBasedCommunication\Client") == false)
+                if (Directory.Exists(FileBasedCommunicationChannelConstant.ClientCommunicationFolder) == false)
                 {
-                    Directory.CreateDirectory(@"\\fileshare.example\C$\SampleUser\FileBasedCommunication\Client");
+                    Directory.CreateDirectory(FileBasedCommunicationChannelConstant.ClientCommunicationFolder);
                 }
                 IsOpened = true;
             }
@@ -53,7 +53,7 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             data = null;
             // Files are listed fresh on every call, so a file still being written by the other
             // side can be picked up.
-            List<string> files = Directory.GetFiles(@"\\fileshare.example\C$\SampleUser\FileBasedCommunication\Client").ToList();
+            List<string> files = Directory.GetFiles(FileBasedCommunicationChannelConstant.ClientCommunicationFolder).ToList();
             if (files.Count > 0)
             {
                 // Natural order makes DATA_10 follow DATA_9, so packets come out in the order they
@@ -89,14 +89,14 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
         public bool Write(byte[] data, int length)
         {
             bool result = false;
-            if (Directory.Exists(@"\\fileshare.example\C$\SampleUser\FileBasedCommunication\Server") == false)
+            if (Directory.Exists(FileBasedCommunicationChannelConstant.ServerCommunicationFolder) == false)
             {
                 return result = false;
             }
 
             string newData = string.Concat("DATA_", ++dataWriteCount);
             // The whole array is written and length is ignored.
-            File.WriteAllBytes(string.Format(@"{0}\{1}", @"\\fileshare.example\C$\SampleUser\FileBasedCommunication\Server", newData), data);
+            File.WriteAllBytes(Path.Combine(FileBasedCommunicationChannelConstant.ServerCommunicationFolder, newData), data);
             result = true;
             return result;
         }

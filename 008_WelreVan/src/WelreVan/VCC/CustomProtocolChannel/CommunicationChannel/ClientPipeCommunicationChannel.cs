@@ -28,8 +28,8 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             get { return this.channelMaxPacketSize; }
         }
         /// <summary>
-        /// A null result from the pipe is reported as a count of 0, which the runtime's read loop
-        /// skips.
+        /// A null or empty result from the pipe means it is no longer connected, and is reported as
+        /// a ChannelDisconnectedException.
         /// </summary>
         public int Read(out byte[] data)
         {
@@ -39,6 +39,11 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             if (readData != null)
             {
                 readCount = readData.Length;
+            }
+            if (readCount == 0)
+            {
+                // A blocking pipe read gives no bytes only once the other end has closed.
+                throw new ChannelDisconnectedException();
             }
             data = readData;
             return readCount;

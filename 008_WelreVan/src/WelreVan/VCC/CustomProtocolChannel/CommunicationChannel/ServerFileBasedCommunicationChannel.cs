@@ -132,7 +132,7 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             string fileName = "DATA_" + ++dataWriteCount;
 
             //Write the file onto the drive
-            File.WriteAllBytes(FileBasedCommunicationChannelConstant.ClientCommunicationFolder + "\\" + fileName, data);
+            File.WriteAllBytes(Path.Combine(FileBasedCommunicationChannelConstant.ClientCommunicationFolder, fileName), data);
 
             retValue = true;
             return retValue;

@@ -33,6 +33,11 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             {
                 readCount = readData.Length;
             }
+            if (readCount == 0)
+            {
+                // A blocking pipe read gives no bytes only once the other end has closed.
+                throw new ChannelDisconnectedException();
+            }
             data = readData;
             return readCount;
         }

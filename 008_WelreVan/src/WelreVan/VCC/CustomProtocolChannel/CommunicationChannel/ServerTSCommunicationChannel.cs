@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using log4net;
-using WelreVan.VCC.CustomProtocolChannel.CustomExceptions;
 using TerminalServicesAPI;
 using System.Diagnostics;
 using TerminalServices;

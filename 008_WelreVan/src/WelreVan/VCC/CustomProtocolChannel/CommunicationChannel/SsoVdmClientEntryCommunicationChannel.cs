@@ -1,4 +1,3 @@
-using SsoClientEntryDotNet;
 using System;
 
 namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel

@@ -273,6 +273,8 @@ namespace WelreVan.VCC.CustomProtocolChannel.Runtime
                 {
                     try
                     {
+                        // Some channels return their whole read buffer; only readCount bytes were read.
+                        Array.Resize(ref dataRead, Math.Min(readCount, dataRead.Length));
                         this.ProcessMsg(dataRead);
                     }
                     catch (Exception ex)

@@ -24,6 +24,7 @@ namespace WelreVan.VCC.CustomProtocolChannel.Runtime
         #endregion
 
         private List<byte> messageBuffer;
+        private List<byte> packetBuffer;
         private int requestId;
         private int replyId;
 
@@ -60,13 +61,34 @@ namespace WelreVan.VCC.CustomProtocolChannel.Runtime
         {
             // Forces the first packet after a restart to begin a new buffer.
             this.prevChunkMsgId = -1;
+            this.packetBuffer = new List<byte>();
+        }
+
+        /// <summary>
+        /// A stream channel (pipe, TCP) may hand over part of a packet or several packets in one
+        /// read, so whole packets are cut from the bytes received by the length in their header.
+        /// </summary>
+        override protected void ProcessMsg(byte[] msg)
+        {
+            this.packetBuffer.AddRange(msg);
+            while (this.packetBuffer.Count >= ChunkingAlgorithmTest.DataPacket.SizeOfMetadata)
+            {
+                int packetLength = ChunkingAlgorithmTest.DataPacket.SizeOfMetadata + BitConverter.ToInt32(this.packetBuffer.GetRange(8, 4).ToArray(), 0);
+                if (this.packetBuffer.Count < packetLength)
+                {
+                    break;
+                }
+                byte[] packet = this.packetBuffer.GetRange(0, packetLength).ToArray();
+                this.packetBuffer.RemoveRange(0, packetLength);
+                this.ProcessPacket(packet);
+            }
         }
 
         /// <summary>
         /// Packets are expected in order. A packet with a different MsgNumber discards any partial
         /// message and starts a new one. Interleaved messages would corrupt each other.
         /// </summary>
-        override protected void ProcessMsg(byte[] msg)
+        private void ProcessPacket(byte[] msg)
         {
             ChunkingAlgorithmTest.DataPacket dataPacket = new ChunkingAlgorithmTest.DataPacket(msg);
 
