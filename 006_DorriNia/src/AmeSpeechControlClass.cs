@@ -65,5 +65,9 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(28)]
         public virtual extern void UpdateCaretPositionAfter([MarshalAs(UnmanagedType.Interface)] AsyncResult result);
+        public virtual extern event _IAmeSpeechControlEvents_commandExecutedEventHandler commandExecuted;
+        public virtual extern event _IAmeSpeechControlEvents_commandFailedEventHandler commandFailed;
+        public virtual extern event _IAmeSpeechControlEvents_textDictated_deprecatedEventHandler textDictated_deprecated;
+        public virtual extern event _IAmeSpeechControlEvents_performCorrectionEventHandler performCorrection;
     }
 }

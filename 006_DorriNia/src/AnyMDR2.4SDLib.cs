@@ -75,6 +75,8 @@ namespace DorriNia
         public virtual extern PatientInfo getPatientInfo();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1d)]
         public virtual extern void abandon();
+        public virtual extern event _ICaptureJobEvents_jobStateChangedEventHandler jobStateChanged;
+        public virtual extern event _ICaptureJobEvents_retryCountExceededEventHandler retryCountExceeded;
     }
 
     /// <summary>
@@ -237,6 +239,11 @@ namespace DorriNia
         public virtual extern void startPlayback2([In] float speed);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(40)]
         public virtual extern void setRecordingSoundLength([In] int lengthInMs);
+        public virtual extern event _ICaptureRecorderEvents_audioInitializedEventHandler audioInitialized;
+        public virtual extern event _ICaptureRecorderEvents_audioAvailableEventHandler audioAvailable;
+        public virtual extern event _ICaptureRecorderEvents_audioFinalizedEventHandler audioFinalized;
+        public virtual extern event _ICaptureRecorderEvents_audioCanceledEventHandler audioCanceled;
+        public virtual extern event _ICaptureRecorderEvents_audioResumedEventHandler audioResumed;
     }
 
     /// <summary>

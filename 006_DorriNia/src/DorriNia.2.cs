@@ -320,9 +320,6 @@ namespace DorriNia
 
 		public void Dispose()
 		{
-			// If Finalize throws, SuppressFinalize is not reached and the object stays registered
-			// for finalization.
-			Finalize();
 			System.GC.SuppressFinalize(this);
 		}
 	}
@@ -890,8 +887,6 @@ namespace DorriNia
 
 		public void Dispose()
 		{
-			// If Finalize throws, SuppressFinalize is skipped and finalization stays pending.
-			Finalize();
 			System.GC.SuppressFinalize(this);
 		}
 	}

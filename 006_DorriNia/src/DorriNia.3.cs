@@ -245,5 +245,8 @@ namespace DorriNia {
         [System.Runtime.InteropServices.DispIdAttribute(38)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void setRestoreGainWhenNotRecording([System.Runtime.InteropServices.In()] bool value) ;
+        public virtual extern event _IAudioEventSourceEvents_audioAlertEventHandler audioAlert;
+        public virtual extern event _IAudioEventSourceEvents_deviceStateChangedEventHandler deviceStateChanged;
+        public virtual extern event _IAudioEventSourceEvents_audioLevelEventHandler audioLevel;
     }
 }

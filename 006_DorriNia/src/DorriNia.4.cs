@@ -114,6 +114,7 @@ namespace DorriNia
         [DispId(29)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         public virtual extern void setTransferTimeout([In] int timeoutMs);
+        public virtual extern event _IActionEvents_stateChangedEventHandler stateChanged;
     }
 
     /// <summary>
@@ -268,6 +269,10 @@ namespace DorriNia
         [DispId(48)]
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         public virtual extern void enableCdsRedirect([In] bool enabled);
+        public virtual extern event _IEditStreamLiveUploadActionEvents_stateChangedEventHandler stateChanged;
+        public virtual extern event _IEditStreamLiveUploadActionEvents_waitingForDraftEventHandler waitingForDraft;
+        public virtual extern event _IEditStreamLiveUploadActionEvents_draftAvailableEventHandler draftAvailable;
+        public virtual extern event _IEditStreamLiveUploadActionEvents_jobReadyEventHandler jobReady;
     }
 
     /// <summary>

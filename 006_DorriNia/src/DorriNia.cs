@@ -61,12 +61,11 @@ namespace DorriNia
         #region IDisposable Members
 
         /// <summary>
-        /// Dispose runs the finalizer's work directly, then SuppressFinalize keeps the garbage
-        /// collector from running it a second time.
+        /// The provider has no finalizer work of its own; SuppressFinalize takes it off the
+        /// finalization queue.
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
             global::System.GC.SuppressFinalize(this);
         }
         #endregion
@@ -86,8 +85,11 @@ namespace DorriNia
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_stateChanged(_IActionEvents_stateChangedEventHandler handler)
+        public event _IActionEvents_stateChangedEventHandler stateChanged
         {
+            add
+            {
+                _IActionEvents_stateChangedEventHandler handler = value;
             // Every add and remove on this provider takes the same instance lock, since they all
             // share one list and one connection point.
             lock (this)
@@ -114,8 +116,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_stateChanged(_IActionEvents_stateChangedEventHandler handler)
-        {
+            remove
+            {
+                _IActionEvents_stateChangedEventHandler handler = value;
             lock (this)
             {
                 // A null list means no sink is registered, so there is nothing to unadvise.
@@ -164,6 +167,7 @@ namespace DorriNia
                     }
                 }
             }
+        }
         }
 
         /// <summary>
@@ -263,7 +267,6 @@ namespace DorriNia
 
         public void Dispose()
         {
-            this.Finalize();
             global::System.GC.SuppressFinalize(this);
         }
         #endregion
@@ -278,8 +281,11 @@ namespace DorriNia
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_keyPressed(_IDeviceHandlerEvents_keyPressedEventHandler handler)
+        public event _IDeviceHandlerEvents_keyPressedEventHandler keyPressed
         {
+            add
+            {
+                _IDeviceHandlerEvents_keyPressedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -299,8 +305,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_keyPressed(_IDeviceHandlerEvents_keyPressedEventHandler handler)
-        {
+            remove
+            {
+                _IDeviceHandlerEvents_keyPressedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -335,9 +342,13 @@ namespace DorriNia
                 }
             }
         }
+        }
 
-        public void add_deviceConnectionChange(_IDeviceHandlerEvents_deviceConnectionChangeEventHandler handler)
+        public event _IDeviceHandlerEvents_deviceConnectionChangeEventHandler deviceConnectionChange
         {
+            add
+            {
+                _IDeviceHandlerEvents_deviceConnectionChangeEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -355,8 +366,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_deviceConnectionChange(_IDeviceHandlerEvents_deviceConnectionChangeEventHandler handler)
-        {
+            remove
+            {
+                _IDeviceHandlerEvents_deviceConnectionChangeEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -389,9 +401,13 @@ namespace DorriNia
                 }
             }
         }
+        }
 
-        public void add_codeScanned(_IDeviceHandlerEvents_codeScannedEventHandler handler)
+        public event _IDeviceHandlerEvents_codeScannedEventHandler codeScanned
         {
+            add
+            {
+                _IDeviceHandlerEvents_codeScannedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -409,8 +425,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_codeScanned(_IDeviceHandlerEvents_codeScannedEventHandler handler)
-        {
+            remove
+            {
+                _IDeviceHandlerEvents_codeScannedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -441,6 +458,7 @@ namespace DorriNia
                     }
                 }
             }
+        }
         }
 
         /// <summary>
@@ -576,7 +594,6 @@ namespace DorriNia
 
         public void Dispose()
         {
-            this.Finalize();
             global::System.GC.SuppressFinalize(this);
         }
         #endregion
@@ -591,8 +608,11 @@ namespace DorriNia
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_audioInitialized(_ICaptureRecorderEvents_audioInitializedEventHandler handler)
+        public event _ICaptureRecorderEvents_audioInitializedEventHandler audioInitialized
         {
+            add
+            {
+                _ICaptureRecorderEvents_audioInitializedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -612,8 +632,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_audioInitialized(_ICaptureRecorderEvents_audioInitializedEventHandler handler)
-        {
+            remove
+            {
+                _ICaptureRecorderEvents_audioInitializedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -647,9 +668,13 @@ namespace DorriNia
                 }
             }
         }
+        }
 
-        public void add_audioAvailable(_ICaptureRecorderEvents_audioAvailableEventHandler handler)
+        public event _ICaptureRecorderEvents_audioAvailableEventHandler audioAvailable
         {
+            add
+            {
+                _ICaptureRecorderEvents_audioAvailableEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -667,8 +692,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_audioAvailable(_ICaptureRecorderEvents_audioAvailableEventHandler handler)
-        {
+            remove
+            {
+                _ICaptureRecorderEvents_audioAvailableEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -700,9 +726,13 @@ namespace DorriNia
                 }
             }
         }
+        }
 
-        public void add_audioFinalized(_ICaptureRecorderEvents_audioFinalizedEventHandler handler)
+        public event _ICaptureRecorderEvents_audioFinalizedEventHandler audioFinalized
         {
+            add
+            {
+                _ICaptureRecorderEvents_audioFinalizedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -720,8 +750,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_audioFinalized(_ICaptureRecorderEvents_audioFinalizedEventHandler handler)
-        {
+            remove
+            {
+                _ICaptureRecorderEvents_audioFinalizedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -753,9 +784,13 @@ namespace DorriNia
                 }
             }
         }
+        }
 
-        public void add_audioCanceled(_ICaptureRecorderEvents_audioCanceledEventHandler handler)
+        public event _ICaptureRecorderEvents_audioCanceledEventHandler audioCanceled
         {
+            add
+            {
+                _ICaptureRecorderEvents_audioCanceledEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -773,8 +808,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_audioCanceled(_ICaptureRecorderEvents_audioCanceledEventHandler handler)
-        {
+            remove
+            {
+                _ICaptureRecorderEvents_audioCanceledEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -807,9 +843,13 @@ namespace DorriNia
                 }
             }
         }
+        }
 
-        public void add_audioResumed(_ICaptureRecorderEvents_audioResumedEventHandler handler)
+        public event _ICaptureRecorderEvents_audioResumedEventHandler audioResumed
         {
+            add
+            {
+                _ICaptureRecorderEvents_audioResumedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -827,8 +867,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_audioResumed(_ICaptureRecorderEvents_audioResumedEventHandler handler)
-        {
+            remove
+            {
+                _ICaptureRecorderEvents_audioResumedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -859,6 +900,7 @@ namespace DorriNia
                     }
                 }
             }
+        }
         }
 
         /// <summary>
@@ -919,7 +961,6 @@ namespace DorriNia
 
         public void Dispose()
         {
-            this.Finalize();
             global::System.GC.SuppressFinalize(this);
         }
         #endregion
@@ -934,8 +975,11 @@ namespace DorriNia
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_propertyChanged(_ICloudServerProxyEvents_propertyChangedEventHandler handler)
+        public event _ICloudServerProxyEvents_propertyChangedEventHandler propertyChanged
         {
+            add
+            {
+                _ICloudServerProxyEvents_propertyChangedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_ConnectionPoint == null)
@@ -953,8 +997,9 @@ namespace DorriNia
             }
         }
 
-        public void remove_propertyChanged(_ICloudServerProxyEvents_propertyChangedEventHandler handler)
-        {
+            remove
+            {
+                _ICloudServerProxyEvents_propertyChangedEventHandler handler = value;
             lock (this)
             {
                 if (this.m_aEventSinkHelpers == null)
@@ -987,6 +1032,7 @@ namespace DorriNia
                     }
                 }
             }
+        }
         }
 
         /// <summary>

@@ -98,6 +98,73 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]
         [return: MarshalAs(UnmanagedType.BStr)]
         string getRecognizerResourcesEndpoint();
+        [DispId(3)]
+        string baseEndpoint
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [DispId(4)]
+        string userName
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [DispId(5)]
+        string password
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [DispId(6)]
+        string account
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(6)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(6)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [DispId(7)]
+        string proxyServer
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [DispId(8)]
+        int proxyPort
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
+            set;
+        }
+        [DispId(9)]
+        string proxyUserName
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(9)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(9)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [DispId(10)]
+        string proxyPassword
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(10)]
+            [return: MarshalAs(UnmanagedType.BStr)] get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(10)]
+            [param: MarshalAs(UnmanagedType.BStr)] set;
+        }
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(11)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        serverConnection clone();
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(14)]
         [return: MarshalAs(UnmanagedType.Interface)]
         ObjectId getCdsHome();

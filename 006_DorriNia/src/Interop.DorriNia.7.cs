@@ -145,6 +145,8 @@ namespace DorriNia {
         [global::System.Runtime.InteropServices.DispIdAttribute(25)]
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void setTransferTimeout([global::System.Runtime.InteropServices.InAttribute()] int timeoutMs);
+        public virtual extern event _IRemoteStorageActionEvents_stateChangedEventHandler stateChanged;
+        public virtual extern event _IRemoteStorageActionEvents_audioStoredEventHandler audioStored;
     }
     
     /// <summary>
@@ -393,6 +395,9 @@ namespace DorriNia {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.IDispatch)]
         public virtual extern object getSpMikeCtrl();
+        public virtual extern event _IDeviceHandlerEvents_keyPressedEventHandler keyPressed;
+        public virtual extern event _IDeviceHandlerEvents_deviceConnectionChangeEventHandler deviceConnectionChange;
+        public virtual extern event _IDeviceHandlerEvents_codeScannedEventHandler codeScanned;
     }
     
     /// <summary>

@@ -72,6 +72,7 @@ namespace DorriNia
 		public virtual extern void abandon();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(14)]
 		public virtual extern int getActionType();
+			public virtual extern event _IActionEvents_stateChangedEventHandler stateChanged;
 	}
 
 	/// <summary>
@@ -131,9 +132,75 @@ namespace DorriNia
 		public virtual extern string getServerCodeVersion();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(2)][return: MarshalAs(UnmanagedType.BStr)]
 		public virtual extern string getRecognizerResourcesEndpoint();
+		[DispId(3)]
+		public virtual extern string baseEndpoint
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(3)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(3)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[DispId(4)]
+		public virtual extern string userName
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(4)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(4)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[DispId(5)]
+		public virtual extern string password
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(5)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(5)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[DispId(6)]
+		public virtual extern string account
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(6)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(6)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[DispId(7)]
+		public virtual extern string proxyServer
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(7)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(7)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[DispId(8)]
+		public virtual extern int proxyPort
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(8)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(8)]
+			set;
+		}
+		[DispId(9)]
+		public virtual extern string proxyUserName
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(9)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(9)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[DispId(10)]
+		public virtual extern string proxyPassword
+		{
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(10)][return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall), DispId(10)][param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+		[MethodImpl(MethodImplOptions.InternalCall), DispId(11)][return: MarshalAs(UnmanagedType.Interface)]
+		public virtual extern serverConnection clone();
 		/// <summary>
-		/// DispIds jump from 2 to 14 and continue through 0x10 (16). The gap is deliberate and must
-		/// be preserved so that each method still dispatches to the right native member.
+		/// DispIds 12 and 13 are members the program does not call; the ids after them must be
+		/// kept so that each method still dispatches to the right native member.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(14)][return: MarshalAs(UnmanagedType.Interface)]
 		public virtual extern ObjectId getCdsHome();

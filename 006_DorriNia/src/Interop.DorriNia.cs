@@ -235,6 +235,7 @@ namespace DorriNia
         [return: MarshalAs(UnmanagedType.Struct)]
         [DispId(0x15)]
         public virtual extern object getExceptionFrequencies();
+        public virtual extern event _ICloudServerProxyEvents_propertyChangedEventHandler propertyChanged;
     }
 
     /// <summary>
@@ -290,6 +291,9 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(11)]
         public virtual extern bool setDisplayState([In] int state);
+        public virtual extern event _IDeviceHandlerEvents_keyPressedEventHandler keyPressed;
+        public virtual extern event _IDeviceHandlerEvents_deviceConnectionChangeEventHandler deviceConnectionChange;
+        public virtual extern event _IDeviceHandlerEvents_codeScannedEventHandler codeScanned;
     }
 
     /// <summary>

@@ -116,8 +116,11 @@ namespace DorriNia
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_commandExecuted(_IAmeSpeechControlEvents_commandExecutedEventHandler handler)
-		{
+		public event _IAmeSpeechControlEvents_commandExecutedEventHandler commandExecuted
+{
+    add
+    {
+        _IAmeSpeechControlEvents_commandExecutedEventHandler handler = value;
 			// Locking on this instance serializes all add and remove calls. This keeps Init from
 			// running twice and keeps the list in step with the advised connections.
 			Monitor.Enter(this);
@@ -146,8 +149,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_commandExecuted(_IAmeSpeechControlEvents_commandExecutedEventHandler handler)
-		{
+    remove
+    {
+        _IAmeSpeechControlEvents_commandExecutedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -188,9 +192,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_commandFailed(_IAmeSpeechControlEvents_commandFailedEventHandler handler)
-		{
+		public event _IAmeSpeechControlEvents_commandFailedEventHandler commandFailed
+{
+    add
+    {
+        _IAmeSpeechControlEvents_commandFailedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -211,8 +219,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_commandFailed(_IAmeSpeechControlEvents_commandFailedEventHandler handler)
-		{
+    remove
+    {
+        _IAmeSpeechControlEvents_commandFailedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -243,9 +252,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_textDictated_deprecated(_IAmeSpeechControlEvents_textDictated_deprecatedEventHandler handler)
-		{
+		public event _IAmeSpeechControlEvents_textDictated_deprecatedEventHandler textDictated_deprecated
+{
+    add
+    {
+        _IAmeSpeechControlEvents_textDictated_deprecatedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -266,8 +279,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_textDictated_deprecated(_IAmeSpeechControlEvents_textDictated_deprecatedEventHandler handler)
-		{
+    remove
+    {
+        _IAmeSpeechControlEvents_textDictated_deprecatedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -298,9 +312,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_performCorrection(_IAmeSpeechControlEvents_performCorrectionEventHandler handler)
-		{
+		public event _IAmeSpeechControlEvents_performCorrectionEventHandler performCorrection
+{
+    add
+    {
+        _IAmeSpeechControlEvents_performCorrectionEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -321,8 +339,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_performCorrection(_IAmeSpeechControlEvents_performCorrectionEventHandler handler)
-		{
+    remove
+    {
+        _IAmeSpeechControlEvents_performCorrectionEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -353,10 +372,10 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
 		public void Dispose()
 		{
-			Finalize();
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -391,8 +410,11 @@ namespace DorriNia
 		/// Each audio alert, device state or level handler gets its own sink and cookie. Only the
 		/// field matching this event is set.
 		/// </summary>
-		public void add_audioAlert(_IAudioEventSourceEvents_audioAlertEventHandler handler)
-		{
+		public event _IAudioEventSourceEvents_audioAlertEventHandler audioAlert
+{
+    add
+    {
+        _IAudioEventSourceEvents_audioAlertEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -413,8 +435,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_audioAlert(_IAudioEventSourceEvents_audioAlertEventHandler handler)
-		{
+    remove
+    {
+        _IAudioEventSourceEvents_audioAlertEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -447,9 +470,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_deviceStateChanged(_IAudioEventSourceEvents_deviceStateChangedEventHandler handler)
-		{
+		public event _IAudioEventSourceEvents_deviceStateChangedEventHandler deviceStateChanged
+{
+    add
+    {
+        _IAudioEventSourceEvents_deviceStateChangedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -470,8 +497,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_deviceStateChanged(_IAudioEventSourceEvents_deviceStateChangedEventHandler handler)
-		{
+    remove
+    {
+        _IAudioEventSourceEvents_deviceStateChangedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -502,9 +530,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_audioLevel(_IAudioEventSourceEvents_audioLevelEventHandler handler)
-		{
+		public event _IAudioEventSourceEvents_audioLevelEventHandler audioLevel
+{
+    add
+    {
+        _IAudioEventSourceEvents_audioLevelEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -525,8 +557,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_audioLevel(_IAudioEventSourceEvents_audioLevelEventHandler handler)
-		{
+    remove
+    {
+        _IAudioEventSourceEvents_audioLevelEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -557,10 +590,10 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
 		public void Dispose()
 		{
-			Finalize();
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -632,8 +665,11 @@ namespace DorriNia
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_stateChanged(_IRemoteStorageActionEvents_stateChangedEventHandler handler)
-		{
+		public event _IRemoteStorageActionEvents_stateChangedEventHandler stateChanged
+{
+    add
+    {
+        _IRemoteStorageActionEvents_stateChangedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -654,8 +690,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_stateChanged(_IRemoteStorageActionEvents_stateChangedEventHandler handler)
-		{
+    remove
+    {
+        _IRemoteStorageActionEvents_stateChangedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -688,9 +725,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_audioStored(_IRemoteStorageActionEvents_audioStoredEventHandler handler)
-		{
+		public event _IRemoteStorageActionEvents_audioStoredEventHandler audioStored
+{
+    add
+    {
+        _IRemoteStorageActionEvents_audioStoredEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -711,8 +752,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_audioStored(_IRemoteStorageActionEvents_audioStoredEventHandler handler)
-		{
+    remove
+    {
+        _IRemoteStorageActionEvents_audioStoredEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -743,10 +785,10 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
 		public void Dispose()
 		{
-			Finalize();
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -818,8 +860,11 @@ namespace DorriNia
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_jobStateChanged(_ICaptureJobEvents_jobStateChangedEventHandler handler)
-		{
+		public event _ICaptureJobEvents_jobStateChangedEventHandler jobStateChanged
+{
+    add
+    {
+        _ICaptureJobEvents_jobStateChangedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -840,8 +885,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_jobStateChanged(_ICaptureJobEvents_jobStateChangedEventHandler handler)
-		{
+    remove
+    {
+        _ICaptureJobEvents_jobStateChangedEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -872,9 +918,13 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
-		public void add_retryCountExceeded(_ICaptureJobEvents_retryCountExceededEventHandler handler)
-		{
+		public event _ICaptureJobEvents_retryCountExceededEventHandler retryCountExceeded
+{
+    add
+    {
+        _ICaptureJobEvents_retryCountExceededEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -895,8 +945,9 @@ namespace DorriNia
 			}
 		}
 
-		public void remove_retryCountExceeded(_ICaptureJobEvents_retryCountExceededEventHandler handler)
-		{
+    remove
+    {
+        _ICaptureJobEvents_retryCountExceededEventHandler handler = value;
 			Monitor.Enter(this);
 			try
 			{
@@ -930,10 +981,10 @@ namespace DorriNia
 				Monitor.Exit(this);
 			}
 		}
+}
 
 		public void Dispose()
 		{
-			Finalize();
 			GC.SuppressFinalize(this);
 		}
 	}

@@ -167,5 +167,9 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(28)]
         public virtual extern bool cleanupJob([In] int mode, [MarshalAs(UnmanagedType.BStr)] string jsmId);
+        public virtual extern event _IJobStorageManagerEvents_jobCreatedEventHandler jobCreated;
+        public virtual extern event _IJobStorageManagerEvents_jobRemovedEventHandler jobRemoved;
+        public virtual extern event _IJobStorageManagerEvents_retentionPeriodExceededEventHandler retentionPeriodExceeded;
+        public virtual extern event _IJobStorageManagerEvents_serializationErrorEventHandler serializationError;
     }
 }

@@ -57,8 +57,11 @@ namespace DorriNia
             m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_jobCreated(_IJobStorageManagerEvents_jobCreatedEventHandler h)
+        public event _IJobStorageManagerEvents_jobCreatedEventHandler jobCreated
         {
+            add
+            {
+                _IJobStorageManagerEvents_jobCreatedEventHandler h = value;
             // Locking on the provider serializes every add and remove, so the list, the cookies
             // and the connection point always change together.
             Monitor.Enter(this);
@@ -92,8 +95,10 @@ namespace DorriNia
         /// same target and method. A delegate that was never added, or a call before any add,
         /// changes nothing.
         /// </summary>
-        public void remove_jobCreated(_IJobStorageManagerEvents_jobCreatedEventHandler h)
-        {
+
+            remove
+            {
+                _IJobStorageManagerEvents_jobCreatedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -142,12 +147,16 @@ namespace DorriNia
                 Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same steps as add_jobCreated; the new helper carries only the job-removed delegate.
         /// </summary>
-        public void add_jobRemoved(_IJobStorageManagerEvents_jobRemovedEventHandler h)
+        public event _IJobStorageManagerEvents_jobRemovedEventHandler jobRemoved
         {
+            add
+            {
+                _IJobStorageManagerEvents_jobRemovedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -171,8 +180,10 @@ namespace DorriNia
         /// <summary>
         /// Same matching and teardown as remove_jobCreated, keyed on the job-removed delegate.
         /// </summary>
-        public void remove_jobRemoved(_IJobStorageManagerEvents_jobRemovedEventHandler h)
-        {
+
+            remove
+            {
+                _IJobStorageManagerEvents_jobRemovedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -212,12 +223,16 @@ namespace DorriNia
                 Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same steps as add_jobCreated; the new helper carries only the retention delegate.
         /// </summary>
-        public void add_retentionPeriodExceeded(_IJobStorageManagerEvents_retentionPeriodExceededEventHandler h)
+        public event _IJobStorageManagerEvents_retentionPeriodExceededEventHandler retentionPeriodExceeded
         {
+            add
+            {
+                _IJobStorageManagerEvents_retentionPeriodExceededEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -241,8 +256,10 @@ namespace DorriNia
         /// <summary>
         /// Same matching and teardown as remove_jobCreated, keyed on the retention delegate.
         /// </summary>
-        public void remove_retentionPeriodExceeded(_IJobStorageManagerEvents_retentionPeriodExceededEventHandler h)
-        {
+
+            remove
+            {
+                _IJobStorageManagerEvents_retentionPeriodExceededEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -282,13 +299,17 @@ namespace DorriNia
                 Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same steps as add_jobCreated; the new helper carries only the serialization-error
         /// delegate.
         /// </summary>
-        public void add_serializationError(_IJobStorageManagerEvents_serializationErrorEventHandler h)
+        public event _IJobStorageManagerEvents_serializationErrorEventHandler serializationError
         {
+            add
+            {
+                _IJobStorageManagerEvents_serializationErrorEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -313,8 +334,10 @@ namespace DorriNia
         /// Same matching and teardown as remove_jobCreated, keyed on the serialization-error
         /// delegate.
         /// </summary>
-        public void remove_serializationError(_IJobStorageManagerEvents_serializationErrorEventHandler h)
-        {
+
+            remove
+            {
+                _IJobStorageManagerEvents_serializationErrorEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -354,6 +377,7 @@ namespace DorriNia
                 Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Nothing is looked up here; the connection point is found on the first add.
@@ -364,12 +388,11 @@ namespace DorriNia
         }
 
         /// <summary>
-        /// Calls Finalize directly, then tells the runtime not to run the finalizer again for this
+        /// Tells the runtime not to run the finalizer for this
         /// object.
         /// </summary>
         public void Dispose()
         {
-            Finalize();
             GC.SuppressFinalize((object)this);
         }
     }

@@ -46,8 +46,11 @@ namespace DorriNia
         /// <summary>
         /// One helper and one Advise per call, so a delegate added twice needs two removes.
         /// </summary>
-        public void add_transferTaskStarted(_ITransferTaskListener_transferTaskStartedEventHandler h)
+        public event _ITransferTaskListener_transferTaskStartedEventHandler transferTaskStarted
         {
+            add
+            {
+                _ITransferTaskListener_transferTaskStartedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -74,8 +77,10 @@ namespace DorriNia
         /// Removes only the first helper whose started delegate equals h. An unknown delegate or a
         /// null list leaves everything as it is.
         /// </summary>
-        public void remove_transferTaskStarted(_ITransferTaskListener_transferTaskStartedEventHandler h)
-        {
+
+            remove
+            {
+                _ITransferTaskListener_transferTaskStartedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -119,12 +124,16 @@ namespace DorriNia
                 Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same steps as add_transferTaskStarted, for the finished event.
         /// </summary>
-        public void add_transferTaskFinished(_ITransferTaskListener_transferTaskFinishedEventHandler h)
+        public event _ITransferTaskListener_transferTaskFinishedEventHandler transferTaskFinished
         {
+            add
+            {
+                _ITransferTaskListener_transferTaskFinishedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -149,8 +158,10 @@ namespace DorriNia
         /// Same matching and teardown as remove_transferTaskStarted, keyed on the finished
         /// delegate.
         /// </summary>
-        public void remove_transferTaskFinished(_ITransferTaskListener_transferTaskFinishedEventHandler h)
-        {
+
+            remove
+            {
+                _ITransferTaskListener_transferTaskFinishedEventHandler h = value;
             Monitor.Enter(this);
             try
             {
@@ -190,6 +201,7 @@ namespace DorriNia
                 Monitor.Exit(this);
             }
         }
+        }
 
         public _ITransferTaskListener_EventProvider(object ConnectionPointContainer)
         {
@@ -197,11 +209,10 @@ namespace DorriNia
         }
 
         /// <summary>
-        /// Calls Finalize directly, then suppresses the runtime finalizer for this object.
+        /// Suppresses the runtime finalizer for this object.
         /// </summary>
         public void Dispose()
         {
-            Finalize();
             GC.SuppressFinalize((object)this);
         }
     }

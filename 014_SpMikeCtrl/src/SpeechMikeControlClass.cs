@@ -794,5 +794,17 @@ namespace SpMikeCtrl
         [DispId(32)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void UpgradeFirmware([In] int lDeviceID, [In, MarshalAs(UnmanagedType.Interface)] CFirmwareData firmwareData);
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventButtonEventHandler SPMEventButton;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventDeviceConnectedEventHandler SPMEventDeviceConnected;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventDeviceDisconnectedEventHandler SPMEventDeviceDisconnected;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventBarcodeEventHandler SPMEventBarcode;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventBatteryStatusChangedEventHandler SPMEventBatteryStatusChanged;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventUSBGapDetectedEventHandler SPMEventUSBGapDetected;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventWirelessStatusChangedEventHandler SPMEventWirelessStatusChanged;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventDockStatusChangedEventHandler SPMEventDockStatusChanged;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventFirmwareUpgradeProgressEventHandler SPMEventFirmwareUpgradeProgress;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventFirmwareTransferErrorEventHandler SPMEventFirmwareTransferError;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventUSBGapEventHandler SPMEventUSBGap;
+        public virtual extern event _DSpeechMikeControlEvents_SPMEventMotionControlEventHandler SPMEventMotionControl;
     }
 }
