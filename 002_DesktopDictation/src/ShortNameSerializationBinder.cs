@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using P4Core;
-using GeneralCode;
 using DesktopDictation;
 
 namespace DesktopDictation

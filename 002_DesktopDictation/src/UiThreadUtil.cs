@@ -103,49 +103,9 @@ namespace DesktopDictation
         /// <param name="invokedMethod">the method to execute</param>
         public static void InvokeInTemporaryUiThread(MethodInvoker invokedMethod)
         {
-            // Spins up a fresh STA thread with its own message loop, runs the method there
-            // synchronously, then ends the loop and the thread.
-            ApplicationContext appCtxt = null;
-            WindowsFormsSynchronizationContext syncCtxt = null;
-            using (ManualResetEvent formInitDoneEvent = new ManualResetEvent(false))
-            {
-                MethodInvoker createMsgStuff = delegate
-                {
-                    try
-                    {
-                        try
-                        {
-                            // AutoInstall is turned off so the context set here is the one
-                            // Application.Run uses.
-                            WindowsFormsSynchronizationContext.AutoInstall = false;
-                            syncCtxt = new WindowsFormsSynchronizationContext();
-                            SynchronizationContext.SetSynchronizationContext(syncCtxt);
-                            appCtxt = new ApplicationContext();
-                        }
-                        finally
-                        {
-                            // Set in finally so the caller is released even if setup throws;
-                            // otherwise WaitOne would block forever.
-                            formInitDoneEvent.Set();
-                        }
-                        Application.Run(appCtxt);
-                        appCtxt.Dispose();
-                    }
-                    catch (Exception e)
-                    {
-                        Logging.writeLine("Exception in InvokeInTemporaryUiThread", e);
-                    }
-                };
-                Thread t = new Thread(new ThreadStart(createMsgStuff));
-                t.Name = "TemporaryUiThread";
-                t.SetApartmentState(ApartmentState.STA);
-                t.Start();
-
-                // Waits until the sync context exists; Send below needs it.
-                formInitDoneEvent.WaitOne();
-            }
-
-            SendOrPostCallback executeMethod = (object ignored) =>
+            // Runs the method on a fresh STA thread of its own and waits for it. The thread does not
+            // share a synchronization context with an earlier one, so every call gets a live thread.
+            ThreadStart executeMethod = delegate
             {
                 try
                 {
@@ -155,16 +115,12 @@ namespace DesktopDictation
                 {
                     Logging.writeLine("UiThreadUtil.invokeInTemporaryUiThread exception", e);
                 }
-                finally
-                {
-                    // Exiting in finally ends the message loop even when the method throws, so the
-                    // thread always finishes.
-                    appCtxt.ExitThread();
-                }
             };
-            // Send blocks until the method has run on the temporary thread, so values captured by
-            // the lambda are set when this returns.
-            syncCtxt.Send(executeMethod, null);
+            Thread t = new Thread(executeMethod);
+            t.Name = "TemporaryUiThread";
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            t.Join();
         }
 
         /// <summary>

@@ -2,12 +2,8 @@ using System;
 using System.Runtime.Serialization.Formatters;
 using System.Text;
 using System.Security.Policy;
-using DesktopDictation.Scripts;
 using Microsoft.Win32;
-using mshtml;
 using Newtonsoft.Json;
-using UtilityLibrary;
-using User32 = UtilityLibrary.User32;
 
 namespace DesktopDictation.DictationTarget
 {

@@ -2376,15 +2376,13 @@ namespace DesktopDictation.DictationTarget
 				return false;
 			}
 
-			string trimmed = text.Trim();
 			bool quote = EndsWith(text, IsQuote);
-			// The closing-quote strip changes text, and text is used for the last-word and number
-			// checks. trimmed is still tested for punctuation, so a trailing quote makes the
-			// result false.
+			// A closing quote is stripped first, so "stop." and "stop.\"" both end a sentence.
 			if (quote && text.Length > 1)
 			{
 				text = text.Substring(0, text.Length - 1);
 			}
+			string trimmed = text.Trim();
 
 			retVal = EndsWith(trimmed, IsSentenceFinalPunctuation);
 			if (!retVal)

@@ -1,0 +1,10 @@
+namespace DesktopDictation
+{
+    /// <summary>
+    /// Where Logging.writeLine sends its lines.
+    /// </summary>
+    public interface ILogger
+    {
+        void writeLine(string line);
+    }
+}
