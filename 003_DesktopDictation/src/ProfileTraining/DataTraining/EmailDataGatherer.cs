@@ -97,7 +97,7 @@ namespace DesktopDictation.ProfileTraining.DataTraining
             int startIndex = -1;
             // Matches a reply header such as "On Mon, Jan 5, 2015 at 3:04 PM, someone wrote:". The
             // lazy .*? stops at the first " wrote:".
-            Match match = Regex.Match(sentBody, "On ([A-za-z]{3,}, )?[A-za-z]{3,} [0-9]{1,2}, [0-9]{4}(,)? at [0-9]{1,2}:[0-9]{1,2} (AM|PM|am|pm), .*? wrote:");
+            Match match = Regex.Match(sentBody, "On ([A-Za-z]{3,}, )?[A-Za-z]{3,} [0-9]{1,2}, [0-9]{4}(,)? at [0-9]{1,2}:[0-9]{1,2} (AM|PM|am|pm), .*? wrote:");
             if (match.Success)
                 startIndex = match.Index;
             return startIndex;

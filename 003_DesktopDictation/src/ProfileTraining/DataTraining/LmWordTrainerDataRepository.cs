@@ -146,8 +146,8 @@ namespace DesktopDictation.ProfileTraining.DataTraining
       wordTrainer.SetDataSource(dataSource.ToString());
       // Measures from midnight, 1 January 1970, converted to local time.
       DateTime epoch = new DateTime(1970, 1, 1).ToLocalTime();
-      // Ticks are 100 ns each, so the cast to int keeps only the low 32 bits of the count.
-      wordTrainer.SetDateRange((int)(dateRange.StartDate - epoch).Ticks, (int)(dateRange.EndDate - epoch).Ticks);
+      // The trainer takes the range in seconds since the epoch.
+      wordTrainer.SetDateRange((int)(dateRange.StartDate - epoch).TotalSeconds, (int)(dateRange.EndDate - epoch).TotalSeconds);
     }
 
     private static void CommitTrainerData(LMWordTrainer wordTrainer)
