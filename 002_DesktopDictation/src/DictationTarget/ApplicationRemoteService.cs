@@ -31,6 +31,11 @@ namespace DesktopDictation.DictationTarget
         
 
         protected uint procId_;
+
+        public uint getProcessId()
+        {
+            return procId_;
+        }
         protected ApplicationMonitor monitor_;
 
         public event EventHandler ClientConnected;
@@ -150,7 +155,7 @@ namespace DesktopDictation.DictationTarget
             {
                 log.DebugFormat("[pid:{0}] RemoteControlEvent: AppSelectionChanged(L:{1}, R:{2}, S:{3})", procId_, sa.leftContext, sa.rightContext, sa.selectedText);
                 this.AppSelectionChanged(this, new AppSelectionChangedArgs(
-                    new DesktopDictation.Context(sa.leftContext, sa.rightContext, sa.selectedText, sa.selectableText)
+                    new Context(sa.leftContext, sa.rightContext, sa.selectedText, sa.selectableText)
                     ));
             }
         }

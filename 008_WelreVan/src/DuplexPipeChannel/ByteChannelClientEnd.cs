@@ -12,8 +12,7 @@ namespace DuplexPipeChannel
     public class ByteChannelClientEnd
     {
         /// <summary>
-        /// Created and connected in the constructor. This class has no Close, so the pipe stays
-        /// open for the lifetime of the object.
+        /// Created and connected in the constructor; Close closes it.
         /// </summary>
         private DuplexPipeChannelClient channel;
 
@@ -50,6 +49,11 @@ namespace DuplexPipeChannel
             // Returns null when the pipe is not connected. Otherwise it returns the bytes from one
             // read of at most 2048 bytes, which may be only part of what the server sent.
             return channel.ReadBytesFromPipe(); 
+        }
+
+        public void Close()
+        {
+            channel.Close();
         }
     }
 }

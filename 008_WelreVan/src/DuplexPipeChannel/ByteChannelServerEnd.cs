@@ -27,5 +27,10 @@ namespace DuplexPipeChannel
 			// Returns whatever the pipe read produced; callers must frame packets themselves.
 			return channel.ReadBytesFromPipe();
 		}
+
+		public void Close()
+		{
+			channel.Close();
+		}
 	}
 }

@@ -79,11 +79,12 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             IsOpened = true;
         }
         /// <summary>
-        /// Only clears the flag; the ByteChannelClientEnd is not disposed.
+        /// Closes the pipe, so the server end sees the client go away.
         /// </summary>
         public void Close()
         {
             IsOpened = false;
+            this.channel.Close();
         }
     }
 }

@@ -75,11 +75,12 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
         }
 
         /// <summary>
-        /// Only clears the flag; the pipe stays open.
+        /// Closes the pipe, so the client end sees the server go away.
         /// </summary>
         public void Close()
         {
             this.IsOpened = false;
+            this.channel.Close();
         }
 
     }

@@ -20,7 +20,15 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             DriverNotLoaded,
             ChannelNotConnected,
             Ready,
-            Unknown
+            Unknown,
+            /// <summary>
+            /// No VDM channel is in use (the pipe channel), so no status was read.
+            /// </summary>
+            Nonexistent = -1,
+            /// <summary>
+            /// The lowest status a channel can be opened from; every status below it is unusable.
+            /// </summary>
+            Stopped = Ready
         }
 
         /// <summary>Gets whether the channel has been opened or not.</summary>
