@@ -4,8 +4,6 @@ using DesktopDictation.Scripts;
 using Microsoft.Win32;
 using mshtml;
 using Newtonsoft.Json;
-using UtilityLibrary;
-using User32 = UtilityLibrary.User32;
 
 
 namespace DesktopDictation.DictationTarget

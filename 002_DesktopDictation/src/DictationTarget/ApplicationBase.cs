@@ -66,6 +66,15 @@ namespace DesktopDictation.DictationTarget
 
 		#region IApplicationTextField Interface
 
+		/// <summary>
+		/// Handlers no longer monitor whether the selection has changed, so this is always false.
+		/// </summary>
+		[Obsolete("HasSelectionChanged has been deprecated.  Handlers no longer monitor whether selection has changed.", true)]
+		public bool HasSelectionChanged()
+		{
+			return false;
+		}
+
 		public virtual void SetProperty(string name, string value)
 		{
 			if (name == "DD.EnterKeyPressesPerNewParagraph")

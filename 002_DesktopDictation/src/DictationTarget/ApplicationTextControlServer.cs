@@ -1522,7 +1522,7 @@ namespace DesktopDictation.DictationTarget
         //---------------------------------------------------------------------
         void FormatText(TextFormat format)
         {
-            _textControl.FormatText(format);
+            _textControl.FormatText((FluencyDirect.TextControlServer.TextFormat)format);
         }
 
         //---------------------------------------------------------------------

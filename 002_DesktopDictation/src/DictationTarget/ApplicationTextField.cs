@@ -6,7 +6,6 @@ namespace DesktopDictation.DictationTarget
     using System.Globalization;
     using log4net;
     using DesktopDictation;
-    using DesktopDictation.Text;
 
     /// <summary>
     /// Automatable text field used with DictationTextTarget.  Implements a homogeneous text field API

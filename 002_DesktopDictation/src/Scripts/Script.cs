@@ -105,10 +105,17 @@ namespace DesktopDictation.Scripts
                     // The signature covers the UTF-8 bytes of Code, so any change to the code
                     // text, including whitespace or line endings, fails verification.
                     byte[] codeToVerify = Encoding.UTF8.GetBytes(Code);
-                    // A signature that is not valid base64 throws FormatException here rather than
-                    // returning false.
-                    byte[] signature = Convert.FromBase64String(Signature);
-                    verified = dsa.VerifyData(codeToVerify, signature);
+                    // A signature that is not base64, or not a DSA signature at all, does not
+                    // verify either.
+                    try
+                    {
+                        byte[] signature = Convert.FromBase64String(Signature);
+                        verified = dsa.VerifyData(codeToVerify, signature);
+                    }
+                    catch (Exception e) when (e is FormatException || e is CryptographicException)
+                    {
+                        verified = false;
+                    }
                 }
             }
 

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace DesktopDictation
+{
+    public static class Kernel32
+    {
+        [DllImport("kernel32.dll")]
+        public static extern uint GetCurrentThreadId();
+    }
+}
