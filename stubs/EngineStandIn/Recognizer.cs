@@ -51,7 +51,8 @@ namespace EngineStandIn
                 {
                     connectionStateChanged(this);
                 }
-                listener_ = new Thread(Listen) { IsBackground = true, Name = "StandInRecognizer" };
+                long heardUpTo = File.Exists(StandIn.SpeechFile) ? new FileInfo(StandIn.SpeechFile).Length : 0;
+                listener_ = new Thread(() => Listen(heardUpTo)) { IsBackground = true, Name = "StandInRecognizer" };
                 listener_.Start();
             }
         }
@@ -68,9 +69,8 @@ namespace EngineStandIn
         {
         }
 
-        private void Listen()
+        private void Listen(long position)
         {
-            long position = File.Exists(StandIn.SpeechFile) ? new FileInfo(StandIn.SpeechFile).Length : 0;
             while (connectionState_ == Connected)
             {
                 Thread.Sleep(200);

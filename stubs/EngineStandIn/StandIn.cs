@@ -44,14 +44,17 @@ namespace EngineStandIn
             return folder;
         }
 
+        /// <summary>
+        /// Registers the creation callbacks for the coclasses the program creates with `new`. The
+        /// recognizer, user manager and the rest reach the program as returned managed objects,
+        /// whose events are plain C# events.
+        /// </summary>
         public static void Register()
         {
             var table = (Hashtable)typeof(ExtensibleClassFactory)
                 .GetField("hashtable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             table[typeof(DorriNia.ServerConnectionFactoryClass)] = Creates(() => new ServerConnectionFactory());
             table[typeof(DorriNia.AsyncRecognizerFactoryClass)] = Creates(() => new RecognizerFactory());
-            table[typeof(DorriNia.AsyncRecognizerClass)] = Creates(() => new Recognizer());
-            table[typeof(DorriNia.UserManagerClass)] = Creates(() => new UserManager(null));
             table[typeof(Microsoft.Office.Interop.Outlook.ApplicationClass)] = Creates(() => new Outlook());
         }
 

@@ -37,8 +37,8 @@ namespace Dictation.Tests
             SentMail("2.txt", "The report looks good to me." + Environment.NewLine + Environment.NewLine + "On Mon, Mar 2, 2026 at 9:15 AM, Someone wrote:\r\nquoted earlier message", last);
             SentMail("3.txt", "12 34 56 78 90", last.AddDays(3));
 
-            UserManager userManager = new UserManager();
-            AsyncRecognizer recognizer = new AsyncRecognizer();
+            var userManager = new EngineStandIn.UserManager(null);
+            AsyncRecognizer recognizer = new EngineStandIn.Recognizer();
             recognizer.applyEffectiveSettings(userManager.getSettings("drsmith"), userManager);
 
             var processor = new GatheredDataProcessor(new DataGatherValidator(5, 50),
