@@ -21,17 +21,12 @@ namespace mshtml
     [ComImport, Guid("332C4427-26CB-11D0-B483-00C04FD90119"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLWindow2
     {
-        IHTMLDocument2 document { get; }
-        void focus();
     }
 
     [ComImport, Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLElement
     {
-        string tagName { get; }
-        string innerText { get; set; }
         bool isTextEdit { get; }
-        void scrollIntoView(object varargStart);
     }
 
     [ComImport, Guid("3050F434-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -45,7 +40,6 @@ namespace mshtml
     [ComImport, Guid("3050F25A-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLSelectionObject
     {
-        string type { get; }
         object createRange();
     }
 
@@ -71,11 +65,8 @@ namespace mshtml
     public interface IHTMLTxtRange
     {
         string text { get; set; }
-        string htmlText { get; }
-        IHTMLElement parentElement();
         IHTMLTxtRange duplicate();
         bool inRange(IHTMLTxtRange range);
-        bool isEqual(IHTMLTxtRange range);
         void scrollIntoView(bool fStart);
         void collapse(bool Start);
         bool expand(string Unit);
@@ -83,8 +74,6 @@ namespace mshtml
         int moveStart(string Unit, int Count);
         int moveEnd(string Unit, int Count);
         void select();
-        void pasteHTML(string html);
-        void moveToElementText(IHTMLElement element);
         void setEndPoint(string how, IHTMLTxtRange SourceRange);
         int compareEndPoints(string how, IHTMLTxtRange SourceRange);
         bool findText(string String, int count, int Flags);

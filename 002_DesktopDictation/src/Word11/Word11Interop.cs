@@ -58,7 +58,6 @@ namespace DesktopDictation.Word11.Interop
     {
         Range Content { get; }
         WdProtectionType ProtectionType { get; }
-        FormFields FormFields { get; }
         Range Range(ref object Start, ref object End);
         bool Undo(ref object Times);
         void Select();
@@ -76,9 +75,7 @@ namespace DesktopDictation.Word11.Interop
         FormFields FormFields { get; }
         void Collapse(ref object Direction);
         int Move(ref object Unit, ref object Count);
-        int MoveStart(ref object Unit, ref object Count);
         int MoveEnd(ref object Unit, ref object Count);
-        int Expand(ref object Unit);
         void Select();
         void Copy();
         void Cut();
@@ -96,7 +93,6 @@ namespace DesktopDictation.Word11.Interop
         int Bold { get; set; }
         int Italic { get; set; }
         WdUnderline Underline { get; set; }
-        Font Font { get; set; }
         FormFields FormFields { get; }
         void Collapse(ref object Direction);
         int Move(ref object Unit, ref object Count);
@@ -105,10 +101,6 @@ namespace DesktopDictation.Word11.Interop
         int Expand(ref object Unit);
         void Select();
         bool InRange(Range Range);
-        void Copy();
-        void Cut();
-        void Paste();
-        int Delete(ref object Unit, ref object Count);
     }
 
     [ComImport, Guid("00020952-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
