@@ -71,6 +71,10 @@ namespace Dictation.Tests
         [Fact]
         public void FilePairDeliversMessagesInNumberOrder()
         {
+            if (System.IO.Directory.Exists(FileBasedCommunicationChannelConstant.CommunicationRootFolder))
+            {
+                System.IO.Directory.Delete(FileBasedCommunicationChannelConstant.CommunicationRootFolder, true);
+            }
             var client = new ClientFileBasedCommunicationChannel();
             var server = new ServerFileBasedCommunicationChannel();
             client.Open();
