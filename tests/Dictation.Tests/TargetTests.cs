@@ -70,5 +70,15 @@ namespace Dictation.Tests
 
             Assert.False(ScreenLocation.GetWindowLocationNearRectangle(topRightCorner, new Size(screen.Width, screen.Height), WindowCorner.BottomLeft, out location));
         }
+
+        [Fact]
+        public void NullHandlerAnswersAsTheUnsupportedTarget()
+        {
+            IApplicationTextField field = ApplicationNull.GetInstance(null);
+            Assert.False(field.IsSupportedApp);
+            Assert.False(field.IsScreenScrapingEnabled);
+            Assert.False(field.IgnoreUnchangedFocus);
+            Assert.False(field.IsFocused);
+        }
     }
 }
