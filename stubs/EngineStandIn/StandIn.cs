@@ -55,6 +55,7 @@ namespace EngineStandIn
                 .GetField("hashtable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             table[typeof(DorriNia.ServerConnectionFactoryClass)] = Creates(() => new ServerConnectionFactory());
             table[typeof(DorriNia.AsyncRecognizerFactoryClass)] = Creates(() => new RecognizerFactory());
+            table[typeof(DorriNia.ObjectIdClass)] = Creates(() => new ObjectIdValue());
             table[typeof(Microsoft.Office.Interop.Outlook.ApplicationClass)] = Creates(() => new Outlook());
         }
 

@@ -1,0 +1,76 @@
+using System;
+using System.Runtime.CompilerServices;
+using DorriNia;
+
+namespace DesktopDictation.Extensions
+{
+    /// <summary>
+    /// What the program keeps about a recognizer beside the engine: whether it sleeps (it still
+    /// hears, but only its wake-up command counts) and whether recording is prevented.
+    /// </summary>
+    public static class AsyncRecognizerExtensions
+    {
+        private class RecognizerState
+        {
+            public bool Sleeping;
+        }
+
+        private static readonly ConditionalWeakTable<AsyncRecognizer, RecognizerState> states_ = new ConditionalWeakTable<AsyncRecognizer, RecognizerState>();
+        private static volatile bool recordingPrevented_;
+
+        /// <summary>
+        /// Raised, with the recognizer as sender, when it could not resume recording.
+        /// </summary>
+        public static event EventHandler ResumeRecordingError;
+
+        /// <summary>
+        /// While prevented, no recognizer resumes recording (a host application asks for this).
+        /// </summary>
+        public static void PreventRecording(bool prevent)
+        {
+            Logging.writeLine("AsyncRecognizerExtensions::PreventRecording " + prevent);
+            recordingPrevented_ = prevent;
+        }
+
+        public static bool IsSleeping(this AsyncRecognizer recognizer)
+        {
+            return recognizer != null && states_.GetOrCreateValue(recognizer).Sleeping;
+        }
+
+        public static void GoToSleep(this AsyncRecognizer recognizer)
+        {
+            Logging.writeLine("AsyncRecognizerExtensions::GoToSleep");
+            states_.GetOrCreateValue(recognizer).Sleeping = true;
+        }
+
+        /// <summary>
+        /// Wakes the recognizer so that it records again; while recording is prevented it stays
+        /// asleep and ResumeRecordingError is raised.
+        /// </summary>
+        public static bool WakeUp(this AsyncRecognizer recognizer)
+        {
+            if (recordingPrevented_)
+            {
+                Logging.writeLine("AsyncRecognizerExtensions::WakeUp refused, recording is prevented");
+                EventHandler handler = ResumeRecordingError;
+                if (handler != null)
+                {
+                    handler(recognizer, EventArgs.Empty);
+                }
+                return false;
+            }
+            Logging.writeLine("AsyncRecognizerExtensions::WakeUp");
+            states_.GetOrCreateValue(recognizer).Sleeping = false;
+            return true;
+        }
+
+        /// <summary>
+        /// The first alternative of a result: its best guess.
+        /// </summary>
+        public static AsyncResultAlternative GetBestAlternative(this AsyncResult result)
+        {
+            object[] alternatives = result.getResultAlternatives();
+            return alternatives != null && alternatives.Length > 0 ? (AsyncResultAlternative)alternatives[0] : null;
+        }
+    }
+}

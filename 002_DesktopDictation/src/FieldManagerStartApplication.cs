@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using DorriNia;
+using DesktopDictation.Extensions;
+
+namespace DesktopDictation
+{
+    /// <summary>
+    /// "start &lt;name&gt;" starts a program. The programs are the appSettings named
+    /// StartApplication.&lt;name&gt;, whose value is the program's path.
+    /// </summary>
+    public class FieldManagerStartApplication
+    {
+        public const string SettingPrefix = "StartApplication.";
+        public const string FieldIdPrefix = "DD.StartApplication.";
+
+        private readonly Dictionary<string, string> programs_ = new Dictionary<string, string>();
+        private AsyncRecognizer recognizer_;
+
+        public FieldManagerStartApplication()
+        {
+            foreach (string key in ConfigurationManager.AppSettings.AllKeys)
+            {
+                if (key.StartsWith(SettingPrefix, StringComparison.Ordinal))
+                {
+                    programs_[key.Substring(SettingPrefix.Length)] = ConfigurationManager.AppSettings[key];
+                }
+            }
+        }
+
+        public void setRecognizer(AsyncRecognizer recognizer)
+        {
+            if (recognizer_ != null)
+            {
+                recognizer_.resultFinalized -= new _IAsyncRecognizerEvents_resultFinalizedEventHandler(recognizer_resultFinalized);
+            }
+            recognizer_ = recognizer;
+            if (recognizer_ != null && programs_.Count > 0)
+            {
+                foreach (string name in programs_.Keys)
+                {
+                    recognizer_.addGrammarField(FieldIdPrefix + name, false, "start " + name, 0f);
+                }
+                recognizer_.commitChangesEagerly();
+                recognizer_.resultFinalized += new _IAsyncRecognizerEvents_resultFinalizedEventHandler(recognizer_resultFinalized);
+            }
+        }
+
+        private void recognizer_resultFinalized(AsyncRecognizer recognizer, AsyncResult result)
+        {
+            AsyncResultAlternative alternative = result.GetBestAlternative();
+            string program;
+            if (alternative == null || recognizer.IsSleeping() || !alternative.getFieldId().StartsWith(FieldIdPrefix, StringComparison.Ordinal)
+                || !programs_.TryGetValue(alternative.getFieldId().Substring(FieldIdPrefix.Length), out program))
+            {
+                return;
+            }
+            try
+            {
+                Logging.writeLine("FieldManagerStartApplication: starting " + program);
+                Process.Start(new ProcessStartInfo(program) { UseShellExecute = true }).Dispose();
+            }
+            catch (Exception ex)
+            {
+                Logging.writeLine("FieldManagerStartApplication: could not start " + program, ex);
+            }
+        }
+    }
+}
