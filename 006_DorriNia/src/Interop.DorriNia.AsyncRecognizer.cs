@@ -149,7 +149,8 @@ namespace DorriNia
     }
 
     /// <summary>
-    /// Creates the engine objects that belong to a recognizer, such as its word trainer.
+    /// Signs a user in, and creates the recognizer and the engine objects that belong to it, such
+    /// as its word trainer.
     /// </summary>
     [ComImport, Guid("4A18F588-07F9-4CD8-9398-6992AE39B0B8"), TypeLibType((short) 0x1040)]
     public interface IAsyncRecognizerFactory
@@ -157,6 +158,15 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
         [return: MarshalAs(UnmanagedType.Interface)]
         LMWordTrainer constructLMWordTrainer2([In, MarshalAs(UnmanagedType.Interface)] AsyncRecognizer recognizer, [In] int maxWords, [In] int minWordLength);
+        /// <summary>
+        /// Signs in with the connection's user name and password; a refused sign-in throws.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        UserManager constructUserManager([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        AsyncRecognizer constructAsyncRecognizer([In, MarshalAs(UnmanagedType.Interface)] UserManager userManager);
     }
 
     [ComImport, Guid("4A18F588-07F9-4CD8-9398-6992AE39B0B8"), CoClass(typeof(AsyncRecognizerFactoryClass))]
@@ -170,6 +180,12 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern LMWordTrainer constructLMWordTrainer2([In, MarshalAs(UnmanagedType.Interface)] AsyncRecognizer recognizer, [In] int maxWords, [In] int minWordLength);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        public virtual extern UserManager constructUserManager([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        public virtual extern AsyncRecognizer constructAsyncRecognizer([In, MarshalAs(UnmanagedType.Interface)] UserManager userManager);
     }
 
     /// <summary>

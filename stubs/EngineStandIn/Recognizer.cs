@@ -14,6 +14,28 @@ namespace EngineStandIn
         {
             return new WordTrainer(recognizer.getSpeakerId());
         }
+
+        /// <summary>
+        /// Signs in the user whose name and password the connection carries, as the engine's
+        /// server would: an unknown user or a wrong password is refused.
+        /// </summary>
+        public DorriNia.UserManager constructUserManager(serverConnection connection)
+        {
+            bool known = Directory.GetFiles(UserManager.UsersFolder, "*.json")
+                .Select(file => UserManager.Load(Path.GetFileNameWithoutExtension(file)))
+                .Any(user => string.Equals(user.Name, connection.userName, StringComparison.OrdinalIgnoreCase)
+                    && user.Password != null && user.Password == connection.password);
+            if (!known)
+            {
+                throw new UnauthorizedAccessException("401 Unauthorized - Invalid username or password");
+            }
+            return new UserManager(connection);
+        }
+
+        public AsyncRecognizer constructAsyncRecognizer(DorriNia.UserManager userManager)
+        {
+            return new Recognizer();
+        }
     }
 
     /// <summary>

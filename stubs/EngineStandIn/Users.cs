@@ -105,12 +105,14 @@ namespace EngineStandIn
     }
 
     /// <summary>
-    /// One speaker's (or group's) settings: string properties, numbers kept as their text.
+    /// One speaker's (or group's) settings: string properties, numbers kept as their text. A user
+    /// signs in with the name and password kept here.
     /// </summary>
     public class UserSettingsData : UserSettings
     {
         public string SpeakerId { get; set; }
         public string Name { get; set; }
+        public string Password { get; set; }
         public bool Group { get; set; }
         public List<string> ParentIds { get; set; } = new List<string>();
         public int Version { get; set; }

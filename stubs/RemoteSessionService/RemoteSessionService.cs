@@ -1,8 +1,13 @@
 // Stand-in for the dictation service inside a remote session, which can't be had here: it opens the
 // server end of the pipe channel, serves IApplicationControl and an IApplicationTextField over a
-// text buffer of its own, and raises IEvents to the remote client in the dictation program.
+// text buffer of its own, and raises IEvents to the remote client in the dictation program. Its
+// single sign-on user comes from its appSettings SSOAuthName, SSOPassword and SSOSharedSecret.
 //   mono RemoteSessionService.exe [pipe name, default WELREVAN_PIPE_0]
 using System;
+using System.Configuration;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using DesktopDictation.RemoteContract;
 using WelreVan.VCC.CustomProtocolChannel.CommunicationChannel;
 using WelreVan.VCC.CustomProtocolChannel.ProtocolChannel;
@@ -76,6 +81,32 @@ namespace RemoteSessionService
         {
             UserId = Environment.UserName;
             Application = "RemoteSessionService";
+            AuthName = ConfigurationManager.AppSettings["SSOAuthName"];
+            string password = ConfigurationManager.AppSettings["SSOPassword"];
+            if (password != null)
+            {
+                AuthKey = EncryptShared(password, ConfigurationManager.AppSettings["SSOSharedSecret"]);
+            }
+        }
+
+        /// <summary>
+        /// Encrypts the single sign-on key with the secret both ends share, as the dictation
+        /// program's Util.DecryptSharedString reads it: AES-256-CBC keyed by the secret's SHA-256,
+        /// base64 of the IV and the cipher text.
+        /// </summary>
+        public static string EncryptShared(string value, string secret)
+        {
+            using (var sha = SHA256.Create())
+            using (var aes = Aes.Create())
+            {
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(secret));
+                aes.GenerateIV();
+                using (ICryptoTransform encryptor = aes.CreateEncryptor())
+                {
+                    byte[] plain = Encoding.UTF8.GetBytes(value);
+                    return Convert.ToBase64String(aes.IV.Concat(encryptor.TransformFinalBlock(plain, 0, plain.Length)).ToArray());
+                }
+            }
         }
 
         public string UserId { get; set; }

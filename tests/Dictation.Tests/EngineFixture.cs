@@ -23,10 +23,16 @@ namespace Dictation.Tests
             DesktopDictation.Logging.Logger = new DesktopDictation.DDCaptureLogger();
         }
 
-        public void AddSpeaker(string speakerId)
+        public void AddSpeaker(string speakerId, string password = null, bool admin = false)
         {
             Directory.CreateDirectory(Path.Combine(DataFolder, "users"));
-            File.WriteAllText(Path.Combine(DataFolder, "users", speakerId + ".json"), "{ \"SpeakerId\": \"" + speakerId + "\", \"Name\": \"" + speakerId + "\" }");
+            File.WriteAllText(Path.Combine(DataFolder, "users", speakerId + ".json"), Newtonsoft.Json.JsonConvert.SerializeObject(new
+            {
+                SpeakerId = speakerId,
+                Name = speakerId,
+                Password = password,
+                Properties = new System.Collections.Generic.Dictionary<string, string> { { "DD.isAdmin", admin.ToString() } },
+            }));
         }
     }
 

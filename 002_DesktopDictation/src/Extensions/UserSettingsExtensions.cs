@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Threading;
 using DorriNia;
 
 namespace DesktopDictation
@@ -61,12 +60,9 @@ namespace DesktopDictation
             return userManager.getSettings(speakerId);
         }
 
-        /// <summary>
-        /// Saves the settings on a pool thread; a failure is logged.
-        /// </summary>
         public static void asyncSaveSettings(this UserManager userManager, UserSettings userSettings)
         {
-            ThreadPool.QueueUserWorkItem(ExceptionSafeDelegates.CreateTimerCallback(state => userManager.saveSettings(userSettings)).Invoke);
+            UserSettingsSaverAsync.getSingleton().asyncSaveSettings(userManager, userSettings);
         }
     }
 }
