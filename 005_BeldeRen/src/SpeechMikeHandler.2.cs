@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using DD.ApplicationControl;
 
 namespace BeldeRen
 {

@@ -5,7 +5,8 @@ namespace DorriNia
 {
     /// <summary>
     /// The recognizer: its connection state (16 once connected), the speaker it recognizes for,
-    /// the pause state and the grammar fields a result can be matched against. Results arrive
+    /// the pause state (it records while it holds the recording device) and the grammar fields a
+    /// result can be matched against. Results arrive
     /// through _IAsyncRecognizerEvents.
     /// </summary>
     [ComImport, Guid("641B12B4-D7EF-42EE-B4E7-A5684C406924"), TypeLibType((short) 0x1040)]
@@ -26,6 +27,11 @@ namespace DorriNia
         void addGrammarField([In, MarshalAs(UnmanagedType.BStr)] string fieldId, [In] bool replace, [In, MarshalAs(UnmanagedType.BStr)] string grammar, [In] float weight);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
         void commitChangesEagerly();
+        /// <summary>
+        /// Takes the recording device again after releaseRecordingDevice: the recognizer records.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
+        void acquireRecordingDevice();
     }
 
     [ComImport, Guid("641B12B4-D7EF-42EE-B4E7-A5684C406924"), CoClass(typeof(AsyncRecognizerClass))]
@@ -52,6 +58,8 @@ namespace DorriNia
         public virtual extern void addGrammarField([In, MarshalAs(UnmanagedType.BStr)] string fieldId, [In] bool replace, [In, MarshalAs(UnmanagedType.BStr)] string grammar, [In] float weight);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
         public virtual extern void commitChangesEagerly();
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
+        public virtual extern void acquireRecordingDevice();
 
         public virtual extern event _IAsyncRecognizerEvents_recognizerStateChangedEventHandler recognizerStateChanged;
         public virtual extern event _IAsyncRecognizerEvents_connectionStateChangedEventHandler connectionStateChanged;

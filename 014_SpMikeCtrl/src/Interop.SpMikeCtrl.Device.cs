@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace SpMikeCtrl
@@ -33,6 +34,12 @@ namespace SpMikeCtrl
     [ComImport, Guid("3779558D-51AD-4585-A88B-99B627BCD8A2"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface CSpmDeviceInfo
     {
+        [DispId(1)]
+        spmDeviceID DeviceID { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; }
+        [DispId(2)]
+        string FirmwareVersion { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(3)]
+        string SerialNumber { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 
     [ComImport, Guid("7E8C1BDC-63A1-4292-BDDD-95B09E3F50F3"), InterfaceType(ComInterfaceType.InterfaceIsDual)]

@@ -59,7 +59,25 @@ namespace EngineStandIn
 
         public void releaseRecordingDevice()
         {
-            paused_ = true;
+            SetPaused(true);
+        }
+
+        public void acquireRecordingDevice()
+        {
+            SetPaused(false);
+        }
+
+        /// <summary>
+        /// Raises recognizerStateChanged with the old and new state: 1 recording, 2 paused.
+        /// </summary>
+        private void SetPaused(bool paused)
+        {
+            bool wasPaused = paused_;
+            paused_ = paused;
+            if (wasPaused != paused && recognizerStateChanged != null)
+            {
+                recognizerStateChanged(this, wasPaused ? 2 : 1, paused ? 2 : 1);
+            }
         }
 
         public void applyEffectiveSettings(UserSettings userSettings, DorriNia.UserManager userManager)

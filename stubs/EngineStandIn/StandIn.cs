@@ -1,4 +1,5 @@
-// Stand-in for the speech engine's COM server (behind 006_DorriNia) and for Outlook, which can't be
+// Stand-in for the speech engine's COM server (behind 006_DorriNia), for Outlook and for the dictation
+// microphone's control (014_SpMikeCtrl), which can't be
 // had here. Register() plugs managed stand-ins in behind the [ComImport] classes that the program
 // creates with `new`, through Mono's creation callbacks; the interop assemblies stay unchanged.
 using System;
@@ -57,6 +58,7 @@ namespace EngineStandIn
             table[typeof(DorriNia.AsyncRecognizerFactoryClass)] = Creates(() => new RecognizerFactory());
             table[typeof(DorriNia.ObjectIdClass)] = Creates(() => new ObjectIdValue());
             table[typeof(Microsoft.Office.Interop.Outlook.ApplicationClass)] = Creates(() => new Outlook());
+            table[typeof(SpMikeCtrl.SpeechMikeControlClass)] = Creates(() => new SpeechMike());
         }
 
         private static ObjectCreationDelegate Creates(Func<object> create)

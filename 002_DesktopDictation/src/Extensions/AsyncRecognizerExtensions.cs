@@ -45,13 +45,37 @@ namespace DesktopDictation.Extensions
 
         /// <summary>
         /// Wakes the recognizer so that it records again; while recording is prevented it stays
-        /// asleep and ResumeRecordingError is raised.
+        /// asleep.
         /// </summary>
         public static bool WakeUp(this AsyncRecognizer recognizer)
         {
-            if (recordingPrevented_)
+            if (!recognizer.ResumeRecording())
             {
-                Logging.writeLine("AsyncRecognizerExtensions::WakeUp refused, recording is prevented");
+                return false;
+            }
+            Logging.writeLine("AsyncRecognizerExtensions::WakeUp");
+            states_.GetOrCreateValue(recognizer).Sleeping = false;
+            return true;
+        }
+
+        /// <summary>
+        /// Has the recognizer take the recording device again. While recording is prevented, or
+        /// when the engine fails, ResumeRecordingError is raised and false returned.
+        /// </summary>
+        public static bool ResumeRecording(this AsyncRecognizer recognizer)
+        {
+            try
+            {
+                if (recordingPrevented_)
+                {
+                    throw new InvalidOperationException("recording is prevented");
+                }
+                recognizer.acquireRecordingDevice();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logging.writeLine("AsyncRecognizerExtensions::ResumeRecording failed", ex);
                 EventHandler handler = ResumeRecordingError;
                 if (handler != null)
                 {
@@ -59,9 +83,6 @@ namespace DesktopDictation.Extensions
                 }
                 return false;
             }
-            Logging.writeLine("AsyncRecognizerExtensions::WakeUp");
-            states_.GetOrCreateValue(recognizer).Sleeping = false;
-            return true;
         }
 
         /// <summary>
