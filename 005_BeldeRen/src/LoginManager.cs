@@ -829,7 +829,7 @@ namespace BeldeRen
 
                     if (Id != null)
                     {
-                        FormIdentifier TabPage = FormIdentifier.OPTIONS;
+                        FormIdentifier TabPage = FormIdentifier.Options;
                         ObjectId OId = ObjectIdTools.construct(Id);
                         CurrentProfileChangedEventArgs Args = new CurrentProfileChangedEventArgs(this._serverConnection, this._serverConnection.userName,
                                                                                                  OId);
@@ -838,19 +838,19 @@ namespace BeldeRen
                             switch (Setting.Trim())
                             {
                                 case "dictionary":
-                                    TabPage = FormIdentifier.DICTIONARY;
+                                    TabPage = FormIdentifier.Dictionary;
                                     break;
                                 case "commands":
-                                    TabPage = FormIdentifier.DESKTOP_COMMANDS;
+                                    TabPage = FormIdentifier.Commands;
                                     break;
                                 case "options":
-                                    TabPage = FormIdentifier.OPTIONS;
+                                    TabPage = FormIdentifier.Options;
                                     break;
                                 case "micsettings":
-                                    TabPage = FormIdentifier.MIC_SETTINGS;
+                                    TabPage = FormIdentifier.MicSelect;
                                     break;
                                 case "apphandlers":
-                                    TabPage = FormIdentifier.READ_ONLY_APPLICATION_HANDLERS;
+                                    TabPage = FormIdentifier.AppHandlers;
                                     break;
                             }
                         }
@@ -894,10 +894,10 @@ namespace BeldeRen
                     attemptLogin(args, true);
                 }
 
-                if (fi != FormIdentifier.OPTIONS)   // The Options form isn't specific to a speaker account and it may already be open before we switch accounts.
+                if (fi != FormIdentifier.Options)   // The Options form isn't specific to a speaker account and it may already be open before we switch accounts.
                 {
                     // If we are told to select the APPLICATION_HANDLER tab, but handlers shouldn't be shown at this point, skip showing the form entirely
-                    if (fi == FormIdentifier.READ_ONLY_APPLICATION_HANDLERS && AppSettings.get("Options.ShowApplicationHandlers", false) == false)
+                    if (fi == FormIdentifier.AppHandlers && AppSettings.get("Options.ShowApplicationHandlers", false) == false)
                     {
                         return;
                     }

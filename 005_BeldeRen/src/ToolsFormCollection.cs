@@ -111,7 +111,7 @@ namespace BeldeRen
 
         public IEnrollmentControl ShowEnrollmentForm()
         {
-            var form = this.FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.ProfileTraining);
+            var form = this.FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.Enrollment);
             form.ShowInFront();
 
             // The wrapped form must really be a ProfileTrainingControl for the presenter to work.
@@ -135,7 +135,7 @@ namespace BeldeRen
 
         public ISpeechCommandControl ShowCommandsForm()
         {
-            var form = this.FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.Macros);
+            var form = this.FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.Commands);
             form.ShowInFront();
 
             var commandsForm = form.GetWrappedInstanceAs<MacroControl>();
@@ -147,7 +147,7 @@ namespace BeldeRen
 
         public IOptionsControl ShowOptionsForm()
         {
-            var form = this.FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.Settings);
+            var form = this.FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.Options);
             form.ShowInFront();
 
             var optionsForm = form.GetWrappedInstanceAs<DesktopDictation.Option.OptionsPropertyControl>();
@@ -167,12 +167,12 @@ namespace BeldeRen
         
         public void ShowMicrophoneSensitivityForm()
         {
-            FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.Calibration).ShowInFront();
+            FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.MicSensitivity).ShowInFront();
         }
 
         public void ShowMicrophoneSelectionForm()
         {
-            FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.MicrophoneSelection).ShowInFront();
+            FluencyFormFactory.RetrieveFluencyForm(FormIdentifier.MicSelect).ShowInFront();
         }
 
         public bool IsFormVisible(FormIdentifier formId)

@@ -175,6 +175,11 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
         [return: MarshalAs(UnmanagedType.Interface)]
         AsyncRecognizer constructAsyncRecognizer([In, MarshalAs(UnmanagedType.Interface)] UserManager userManager);
+        /// <summary>
+        /// Gives the connection's user a new password; a refused sign-in throws.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
+        void changePassword([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string newPassword);
     }
 
     [ComImport, Guid("4A18F588-07F9-4CD8-9398-6992AE39B0B8"), CoClass(typeof(AsyncRecognizerFactoryClass))]
@@ -194,6 +199,8 @@ namespace DorriNia
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern AsyncRecognizer constructAsyncRecognizer([In, MarshalAs(UnmanagedType.Interface)] UserManager userManager);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
+        public virtual extern void changePassword([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string newPassword);
     }
 
     /// <summary>

@@ -123,27 +123,27 @@ namespace DDLib
 
         public void EnableMicrophoneSetup(bool enabled, bool showGainAdjust)
         {
-            EnableToolsForm(showGainAdjust ? FormIdentifier.SetupAudioForm : FormIdentifier.TestMicrophoneForm, enabled);
+            EnableToolsForm(showGainAdjust ? FormIdentifier.MicSensitivity : FormIdentifier.MicSelect, enabled);
         }
 
         public void EnableEnrollment(bool enabled)
         {
-            EnableToolsForm(FormIdentifier.EnrollmentForm, enabled);
+            EnableToolsForm(FormIdentifier.Enrollment, enabled);
         }
 
         public void EnableMacros(bool enabled)
         {
-            EnableToolsForm(FormIdentifier.VoiceCommandAndMacroMakerForm, enabled);
+            EnableToolsForm(FormIdentifier.Commands, enabled);
         }
 
         public void EnableVocabulary(bool enabled, bool addWordTab, bool addStringMappingTab)
         {
-            EnableToolsForm(FormIdentifier.VocabularyDialogForm, enabled);
+            EnableToolsForm(FormIdentifier.Dictionary, enabled);
         }
 
         public void EnableOptions(bool enabled)
         {
-            EnableToolsForm(FormIdentifier.OptionsForm, enabled);
+            EnableToolsForm(FormIdentifier.Options, enabled);
         }
 
         public string GetUsername()

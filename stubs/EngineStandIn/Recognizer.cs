@@ -21,15 +21,28 @@ namespace EngineStandIn
         /// </summary>
         public DorriNia.UserManager constructUserManager(serverConnection connection)
         {
-            bool known = Directory.GetFiles(UserManager.UsersFolder, "*.json")
+            SignedInUser(connection);
+            return new UserManager(connection);
+        }
+
+        public void changePassword(serverConnection connection, string newPassword)
+        {
+            UserSettingsData user = SignedInUser(connection);
+            user.Password = newPassword;
+            File.WriteAllText(Path.Combine(UserManager.UsersFolder, user.SpeakerId + ".json"), JsonConvert.SerializeObject(user, Formatting.Indented));
+        }
+
+        private static UserSettingsData SignedInUser(serverConnection connection)
+        {
+            UserSettingsData user = Directory.GetFiles(UserManager.UsersFolder, "*.json")
                 .Select(file => UserManager.Load(Path.GetFileNameWithoutExtension(file)))
-                .Any(user => string.Equals(user.Name, connection.userName, StringComparison.OrdinalIgnoreCase)
-                    && user.Password != null && user.Password == connection.password);
-            if (!known)
+                .FirstOrDefault(candidate => string.Equals(candidate.Name, connection.userName, StringComparison.OrdinalIgnoreCase)
+                    && candidate.Password != null && candidate.Password == connection.password);
+            if (user == null)
             {
                 throw new UnauthorizedAccessException("401 Unauthorized - Invalid username or password");
             }
-            return new UserManager(connection);
+            return user;
         }
 
         public AsyncRecognizer constructAsyncRecognizer(DorriNia.UserManager userManager)

@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+using DesktopDictation.UI;
 using DorriNia;
 
 namespace DesktopDictation.Profiles
@@ -30,6 +33,43 @@ namespace DesktopDictation.Profiles
                 result.Reason = "Your administrator requires you to choose a new password.";
             }
             return result;
+        }
+
+        /// <summary>
+        /// When the policy requires it, the user chooses a new password in the change-password
+        /// window before the login goes on; closing the window without one stops the login.
+        /// </summary>
+        public static void showPasswordChangeFormIfNecessary(CurrentProfileChangedEventArgs args, PasswordChangePolicyResult result, IWin32Window owner)
+        {
+            if (result == null || !result.PasswordChangeRequired)
+            {
+                return;
+            }
+            using (var form = new FluencyForm(BeldeRen.FormIdentifier.ChangePass, "Change password", new ChangePasswordControl(args.ServerConnection)))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                {
+                    throw new Exception(result.Reason);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets the new password on the server and in the connection, and lifts the requirement
+        /// to change it.
+        /// </summary>
+        public static void ChangePassword(serverConnection connection, string newPassword)
+        {
+            AsyncRecognizerFactory factory = new AsyncRecognizerFactoryClass();
+            factory.changePassword(connection, newPassword);
+            connection.password = newPassword;
+            UserManager userManager = factory.constructUserManager(connection);
+            UserSettings userSettings = userManager.getSettings(RecognizerFactory.FindSpeakerId(userManager, connection.userName));
+            if (userSettings.getBoolProperty(ChangePasswordAtNextLoginProperty, false))
+            {
+                userSettings.setBoolProperty(ChangePasswordAtNextLoginProperty, false);
+                userManager.saveSettings(userSettings);
+            }
         }
     }
 }
