@@ -42,7 +42,7 @@ namespace DesktopDictation
             {
                 foreach (string phrase in commands_.Keys)
                 {
-                    recognizer_.addGrammarField(FieldIdPrefix + phrase, false, phrase, 0f);
+                    recognizer_.AddGrammarField(FieldIdPrefix + phrase, phrase);
                 }
                 recognizer_.commitChangesEagerly();
                 recognizer_.resultFinalized += new _IAsyncRecognizerEvents_resultFinalizedEventHandler(recognizer_resultFinalized);

@@ -47,8 +47,8 @@ namespace DesktopDictation
             lastSpeech_ = DateTime.UtcNow;
             if (recognizer_ != null)
             {
-                recognizer_.addGrammarField(GoToSleepFieldId, false, GoToSleepGrammar, 0f);
-                recognizer_.addGrammarField(WakeUpFieldId, false, WakeUpGrammar, 0f);
+                recognizer_.AddGrammarField(GoToSleepFieldId, GoToSleepGrammar);
+                recognizer_.AddGrammarField(WakeUpFieldId, WakeUpGrammar);
                 recognizer_.commitChangesEagerly();
                 recognizer_.speechDetected += new _IAsyncRecognizerEvents_speechDetectedEventHandler(recognizer_speechDetected);
                 recognizer_.resultFinalized += new _IAsyncRecognizerEvents_resultFinalizedEventHandler(recognizer_resultFinalized);

@@ -41,7 +41,7 @@ namespace DesktopDictation
             {
                 foreach (string name in programs_.Keys)
                 {
-                    recognizer_.addGrammarField(FieldIdPrefix + name, false, "start " + name, 0f);
+                    recognizer_.AddGrammarField(FieldIdPrefix + name, "start " + name);
                 }
                 recognizer_.commitChangesEagerly();
                 recognizer_.resultFinalized += new _IAsyncRecognizerEvents_resultFinalizedEventHandler(recognizer_resultFinalized);

@@ -118,7 +118,7 @@ namespace DesktopDictation.DictationTarget
             }
             foreach (string command in Commands.Keys)
             {
-                recognizer.addGrammarField(CommandFieldIdPrefix + command, false, command, 0f);
+                recognizer.AddGrammarField(CommandFieldIdPrefix + command, command);
             }
             recognizer.commitChangesEagerly();
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using DorriNia;
 
@@ -13,6 +14,7 @@ namespace DesktopDictation.Extensions
         private class RecognizerState
         {
             public bool Sleeping;
+            public readonly Dictionary<string, string> GrammarFields = new Dictionary<string, string>();
         }
 
         private static readonly ConditionalWeakTable<AsyncRecognizer, RecognizerState> states_ = new ConditionalWeakTable<AsyncRecognizer, RecognizerState>();
@@ -82,6 +84,32 @@ namespace DesktopDictation.Extensions
                     handler(recognizer, EventArgs.Empty);
                 }
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Adds a grammar field to the recognizer and remembers it, so that what the speaker can
+        /// say can be listed.
+        /// </summary>
+        public static void AddGrammarField(this AsyncRecognizer recognizer, string fieldId, string grammar)
+        {
+            recognizer.addGrammarField(fieldId, false, grammar, 0f);
+            Dictionary<string, string> fields = states_.GetOrCreateValue(recognizer).GrammarFields;
+            lock (fields)
+            {
+                fields[fieldId] = grammar;
+            }
+        }
+
+        /// <summary>
+        /// The grammar of each field added through AddGrammarField, by field id.
+        /// </summary>
+        public static Dictionary<string, string> GetGrammarFields(this AsyncRecognizer recognizer)
+        {
+            Dictionary<string, string> fields = states_.GetOrCreateValue(recognizer).GrammarFields;
+            lock (fields)
+            {
+                return new Dictionary<string, string>(fields);
             }
         }
 
