@@ -91,6 +91,18 @@ namespace DesktopDictation
                     return new FluencyForm(formId, "Microphone", new MicrophoneSelectionControl(this));
                 case FormIdentifier.MicSensitivity:
                     return new FluencyForm(formId, "Microphone calibration", new MicrophoneCalibrationControl(this));
+                case FormIdentifier.Options:
+                    var options = new Option.OptionsPropertyControl();
+                    options.setRecognizer(AmccProperties.AsyncRecognizer, AmccProperties.UserManager, AmccProperties.UserSettings);
+                    return new FluencyForm(formId, "Options", options);
+                case FormIdentifier.Dictionary:
+                    var dictionary = new Dictionary.DictionaryControl();
+                    dictionary.SetAmccProperties(AmccProperties);
+                    return new FluencyForm(formId, "Dictionary", dictionary);
+                case FormIdentifier.Enrollment:
+                    var profileTraining = new ProfileTraining.ProfileTrainingControl { RecordVisible = RecordingButtonIsVisible };
+                    profileTraining.SetAmccProperties(AmccProperties);
+                    return new FluencyForm(formId, "Profile training", profileTraining);
                 case FormIdentifier.MicWizard:
                     return new FluencyForm(formId, "Microphone setup", new MicrophoneWizard(this));
                 default:

@@ -57,6 +57,7 @@ namespace EngineStandIn
             table[typeof(DorriNia.ServerConnectionFactoryClass)] = Creates(() => new ServerConnectionFactory());
             table[typeof(DorriNia.AsyncRecognizerFactoryClass)] = Creates(() => new RecognizerFactory());
             table[typeof(DorriNia.ObjectIdClass)] = Creates(() => new ObjectIdValue());
+            table[typeof(DorriNia.UserWordClass)] = Creates(() => new Word());
             table[typeof(Microsoft.Office.Interop.Outlook.ApplicationClass)] = Creates(() => new Outlook());
             table[typeof(SpMikeCtrl.SpeechMikeControlClass)] = Creates(() => new SpeechMike());
         }

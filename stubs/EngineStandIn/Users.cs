@@ -169,11 +169,22 @@ namespace EngineStandIn
                 && other.Properties.Count == Properties.Count && !other.Properties.Except(Properties).Any();
         }
 
-        public void configureWord(UserWord word) { throw StandIn.NotServed("configureWord"); }
-        public void removeWord(string word) { throw StandIn.NotServed("removeWord"); }
-        public object getWords() { throw StandIn.NotServed("getWords"); }
-        public void setWords(object words) { throw StandIn.NotServed("setWords"); }
-        public UserWord getWord(string internalForm) { throw StandIn.NotServed("getWord"); }
+        public List<Word> Words { get; set; } = new List<Word>();
+
+        /// <summary>
+        /// Adds the word, or replaces the one with its internal form.
+        /// </summary>
+        public void configureWord(UserWord word)
+        {
+            var added = new Word { WrittenForm = word.getWrittenForm(), SpokenForm = word.getSpokenForm(), WordClass = word.getWordClass(), Active = word.isActiveForDictation() };
+            Words.RemoveAll(known => known.getInternalForm() == added.getInternalForm());
+            Words.Add(added);
+        }
+
+        public void removeWord(string word) { Words.RemoveAll(known => known.getInternalForm() == word); }
+        public object getWords() { return Words.Cast<object>().ToArray(); }
+        public void setWords(object words) { Words = ((object[])words).Cast<UserWord>().Select(word => new Word { WrittenForm = word.getWrittenForm(), SpokenForm = word.getSpokenForm() }).ToList(); }
+        public UserWord getWord(string internalForm) { return Words.FirstOrDefault(word => word.getInternalForm() == internalForm); }
         public int getPropertyType(string name) { throw StandIn.NotServed("getPropertyType"); }
         public object getReplacementRules() { throw StandIn.NotServed("getReplacementRules"); }
         public void setReplacementRules(object rules) { throw StandIn.NotServed("setReplacementRules"); }
@@ -199,5 +210,32 @@ namespace EngineStandIn
         public int getClientVersion() { return settings_.Version; }
         public int getClientChangeIteration() { return settings_.ChangeIteration; }
         public int getServerVersion() { return settings_.Version; }
+    }
+
+    /// <summary>
+    /// A word of a speaker's vocabulary (behind UserWordClass); its internal form is its written
+    /// form.
+    /// </summary>
+    public class Word : UserWord
+    {
+        public string WrittenForm { get; set; }
+        public string SpokenForm { get; set; }
+        public string WordClass { get; set; }
+        public float WordCost { get; set; }
+        public bool Active { get; set; } = true;
+
+        public string getInternalForm() { return WrittenForm; }
+        public string getWrittenForm() { return WrittenForm; }
+        public void setWrittenForm(string form) { WrittenForm = form; }
+        public string getSpokenForm() { return SpokenForm; }
+        public void setSpokenForm(string form) { SpokenForm = form; }
+        public object getPronunciations() { return new object[0]; }
+        public void setPronunciations(object prons) { throw StandIn.NotServed("setPronunciations"); }
+        public string getWordClass() { return WordClass; }
+        public void setWordClass(string wclass) { WordClass = wclass; }
+        public void setWordCost(float cost) { WordCost = cost; }
+        public float getWordCost() { return WordCost; }
+        public void setActiveForDictation(bool active) { Active = active; }
+        public bool isActiveForDictation() { return Active; }
     }
 }

@@ -1,7 +1,5 @@
 using System.Windows;
 using DesktopDictation.Controls.OptionsDialog;
-using DesktopDictation.Options;
-using DesktopDictation.Properties;
 
 namespace DesktopDictation.Option
 {

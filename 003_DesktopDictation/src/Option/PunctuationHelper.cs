@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using DesktopDictation.Controls.OptionsDialog;
-using DesktopDictation.Options;
-using DesktopDictation.Properties;
 
 namespace DesktopDictation.Option
 {
@@ -17,12 +15,12 @@ namespace DesktopDictation.Option
         }
 
         /// <summary>
-        /// Overrides the base list, so the drop-down only ever offers the two strings "True" and
-        /// "False".
+        /// Overrides the base list with the property's two values: 1 (automatic punctuation) and 0
+        /// (none).
         /// </summary>
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            return new StandardValuesCollection(new List<string>() { "True", "False" }.ToArray());
+            return new StandardValuesCollection(new List<string>() { "1", "0" }.ToArray());
         }
     }
 }
