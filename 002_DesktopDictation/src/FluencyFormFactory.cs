@@ -99,6 +99,10 @@ namespace DesktopDictation
                     var dictionary = new Dictionary.DictionaryControl();
                     dictionary.SetAmccProperties(AmccProperties);
                     return new FluencyForm(formId, "Dictionary", dictionary);
+                case FormIdentifier.Commands:
+                    var commands = new MacroControl();
+                    commands.SetAmccProperties(AmccProperties);
+                    return new FluencyForm(formId, "Commands", commands);
                 case FormIdentifier.Enrollment:
                     var profileTraining = new ProfileTraining.ProfileTrainingControl { RecordVisible = RecordingButtonIsVisible };
                     profileTraining.SetAmccProperties(AmccProperties);

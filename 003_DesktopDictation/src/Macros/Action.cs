@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using DesktopDictation.DictationTarget;
-using DesktopDictation.Macros.CommandStrings;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using DesktopDictation.DictationTarget;
-using DesktopDictation.Macros.CommandStrings;
 using Newtonsoft.Json;
 using DesktopDictation.MacroEditor;
 

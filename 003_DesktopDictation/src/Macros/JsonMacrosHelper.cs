@@ -1,5 +1,4 @@
 using System;
-using DesktopDictation.ApplicationControl;
 using Newtonsoft.Json;
 
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using DesktopDictation.CommandEditor.Interfaces;
-using DesktopDictation.ApplicationControl.Window;
+using DesktopDictation.CommandEditor.Models;
 
 namespace DesktopDictation.CommandEditor.ActionValues
 {
@@ -26,8 +26,7 @@ namespace DesktopDictation.CommandEditor.ActionValues
         public void Clear()
         {
             vkeys.Clear();
-            _simKeys = string.Empty;
-            OnPropertyChanged("SimKeys");
+            KeysChanged();
         }
 
         /// <summary>
@@ -54,19 +53,24 @@ namespace DesktopDictation.CommandEditor.ActionValues
 
         public void RemoveKey(VirtualKey keyToRemove)
         {
-            // Removing keys does not update SimKeys or AmIValid, so the displayed text can list
-            // keys that are no longer in VKeys.
             vkeys.Remove(keyToRemove);
+            KeysChanged();
         }
 
         public void RemoveLastKey()
         {
             if (vkeys.Count > 0)
             {
-                // Remove deletes the first equal entry, so with duplicate keys an earlier copy is
-                // removed rather than the last one.
-                vkeys.Remove(vkeys[vkeys.Count - 1]);
+                vkeys.RemoveAt(vkeys.Count - 1);
+                KeysChanged();
             }
+        }
+
+        private void KeysChanged()
+        {
+            _simKeys = string.Join(", ", vkeys);
+            OnPropertyChanged("SimKeys");
+            this.AmIValid = vkeys.Count > 0;
         }
 
         public string SimKeys

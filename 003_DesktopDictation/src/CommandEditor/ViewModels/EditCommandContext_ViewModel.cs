@@ -240,11 +240,12 @@ namespace DesktopDictation.CommandEditor.ViewModels
         #endregion
 
         /// <summary>
-        /// Only the control is removed here; the matching step stays in Command.Steps.
+        /// Removes the control and its step, so the step is not saved.
         /// </summary>
         internal void RemoveDraggableControl(DraggableFDCommandControl draggableFDCommandControl)
         {
             this.FDCommands.Remove(draggableFDCommandControl);
+            _command.Steps.Remove(draggableFDCommandControl.ControlContent.CommandStep);
             OnPropertyChanged("FDCommands");
         }
     }

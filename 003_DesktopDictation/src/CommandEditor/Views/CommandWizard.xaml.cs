@@ -8,12 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using DesktopDictation.NotificationDisplay;
-using DesktopDictation.CommandEditor.Controls.CommandSteps;
-using DesktopDictation.Wizard;
-using DesktopDictation.Helpers.VoiceCommands;
 using DesktopDictation.CommandEditor.Controls;
-using DesktopDictation.CommandEditor.Helpers;
-using DesktopDictation.CommandEditor.Controls.Pages;
 using DesktopDictation.CommandEditor.Interfaces;
 
 namespace DesktopDictation.CommandEditor.Views

@@ -36,9 +36,6 @@ namespace DesktopDictation.CommandEditor.Views
             this.NextPageAdditionalAction += new EventHandler(CreateCommandControl_NextPageAdditionalAction);
 
             UiThreadUtil.assertIsMainUiThread();
-
-            InitializeComponent();
-            
         }
 
         private void CreateCommandControl_NextPageAdditionalAction(object sender, System.EventArgs e)

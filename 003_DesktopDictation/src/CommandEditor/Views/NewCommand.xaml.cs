@@ -38,10 +38,6 @@ namespace DesktopDictation.CommandEditor.Views
 
             NextPageButtonIsVis = showNextButton;
 
-            this.CommandStep_ListView.PreviewMouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.CommandStep_ListView_PreviewMouseLeftButtonDown);
-            this.CommandStep_ListView.PreviewMouseMove += new System.Windows.Input.MouseEventHandler(this.CommandStep_ListView_PreviewMouseMove);
-            this.CommandStep_ListView.Drop += new System.Windows.DragEventHandler(this.CommandStep_ListView_Drop);
-            this.CommandStep_ListView.DragEnter += new System.Windows.DragEventHandler(this.CommandStep_ListView_DragEnter);
 
             // The view model is created only after InitializeComponent, and DataContext is set
             // after its callbacks are wired, so bindings attach to a ready view model.

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using DesktopDictation.CommandEditor.Models;
-using DesktopDictation.CommandEditor.Helpers;
 using DesktopDictation.CommandEditor.ActionValues;
 
 namespace DesktopDictation.CommandEditor.Controls.ViewModels
