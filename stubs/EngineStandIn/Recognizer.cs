@@ -180,7 +180,7 @@ namespace EngineStandIn
     }
 
     /// <summary>
-    /// A heard line; the stand-in keeps no audio.
+    /// A heard line.
     /// </summary>
     public class Result : AsyncResult
     {
@@ -192,8 +192,11 @@ namespace EngineStandIn
         }
 
         public object[] getResultAlternatives() { return alternatives_; }
-        public object getResultAudio() { return null; }
-        public int getResultAudioLength() { return 0; }
+        /// <summary>
+        /// The "audio" of a heard line is its text in UTF-8, 50 ms a character.
+        /// </summary>
+        public object getResultAudio() { return System.Text.Encoding.UTF8.GetBytes(((ResultAlternative)alternatives_[0]).getText()); }
+        public int getResultAudioLength() { return ((ResultAlternative)alternatives_[0]).getText().Length * 50; }
         public void discardResultAudio() { }
     }
 

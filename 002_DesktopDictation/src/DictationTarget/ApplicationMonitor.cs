@@ -89,6 +89,11 @@ namespace DesktopDictation.DictationTarget
         public bool DictationIntoAMEEnabled { get; set; }
 
         /// <summary>
+        /// The text of this program's dictation editor, when its window has no editor control.
+        /// </summary>
+        public ITextControl FluencyEditor { get; set; }
+
+        /// <summary>
         /// The handler for the window: kept while dictation stays in the same window, so what it
         /// remembers (the virtual context) lasts from one result to the next.
         /// </summary>
@@ -122,7 +127,12 @@ namespace DesktopDictation.DictationTarget
             }
             if (ApplicationAME.IsFluencyEditorWindow(appWin))
             {
-                return DictationIntoAMEEnabled ? (ApplicationAME.GetInstance(appWin) ?? ApplicationNull.GetInstance(appWin)) : ApplicationNull.GetInstance(appWin);
+                if (!DictationIntoAMEEnabled)
+                {
+                    return ApplicationNull.GetInstance(appWin);
+                }
+                return ApplicationAME.GetInstance(appWin)
+                    ?? (FluencyEditor != null ? new ApplicationTextField(FluencyEditor, appWin) : ApplicationNull.GetInstance(appWin));
             }
             if (RemoteAppManager.IsRemoteApp(appWin))
             {

@@ -88,6 +88,14 @@ namespace DesktopDictation.DictationTarget
         }
 
         /// <summary>
+        /// The dictation editor's text, dictated into while dictation into the editor is on.
+        /// </summary>
+        public void SetFluencyEditor(ITextControl editorText)
+        {
+            appMonitor_.FluencyEditor = editorText;
+        }
+
+        /// <summary>
         /// Follows the given recognizer's results from now on; nulls (a logout) follow none.
         /// </summary>
         public void setRecognizer(AsyncRecognizer recognizer, UserManager userManager, UserSettings userSettings)

@@ -3,7 +3,6 @@ using EvnoRexEditCtrl2Lib;
 using DorriNia;
 using DesktopDictation.FluencyEditor;
 using Newtonsoft.Json;
-using DesktopDictation.ApplicationControl;
 using comutil = System.Runtime.InteropServices.ComTypes;
 using System.Threading;
 using System.Xml.Serialization;
@@ -29,7 +28,7 @@ namespace DesktopDictation.DictationTarget
         {
             _rec = rec;
             _ameSpeechControl = ameSpeechControl;
-            context = new SynchronizationContext();
+            context = SynchronizationContext.Current ?? new SynchronizationContext();
         }
         public void LoadAudio(object stream)
         {
@@ -78,7 +77,7 @@ namespace DesktopDictation.DictationTarget
 
         public void SaveAudio(string filename, string format)
         {
-            _editCtrl.GetAudioPlayer().SaveAudio(filename, "WAV");
+            _editCtrl.GetAudioPlayer().SaveAudio(filename, format);
         }
 
         public void SaveAudio(System.IO.Stream stream, string format)
@@ -104,7 +103,7 @@ namespace DesktopDictation.DictationTarget
         private void saveAudioToStream(System.IO.Stream stream, string format)
         {
             ManagedIStream istr = new ManagedIStream(stream);
-            _editCtrl.GetAudioPlayer().SaveAudioToStream(istr, "WAV");
+            _editCtrl.GetAudioPlayer().SaveAudioToStream(istr, format);
         }
 
         public void Disconnect()
