@@ -42,7 +42,7 @@ namespace BeldeRen
             UiThreadUtil.setMainUiThread();
 
             // Only the exact value "Y" disables the editor. Any other value keeps it enabled.
-            bool disableAME = AppSettings.get("DisableAME", "N") == "Y";
+            bool disableAME = DesktopDictation.AppSettings.get("DisableAME", "N") == "Y";
 
             Logging.writeLine("instantiating AMCUILib application context");
 
@@ -91,7 +91,7 @@ namespace BeldeRen
             // A profile change is the single path by which a recognizer reaches all components.
             this.loginManager.CurrentProfileChanged += loginManager_CurrentProfileChanged;
 
-            var showPill = AppSettings.get("MainApplication.ShowPill", false);
+            var showPill = DesktopDictation.AppSettings.get("MainApplication.ShowPill", false);
             if (showPill)
             {
                 Logging.writeLine("ShowPill: show control bar");

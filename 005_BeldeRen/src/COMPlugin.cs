@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using DesktopDictation.Enrollment;
 using DesktopDictation.Option;
 using DesktopDictation.Dictionary;
-using DesktopDictation.MacroDialog;
 
 namespace BeldeRen
 {

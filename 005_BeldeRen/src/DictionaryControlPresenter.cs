@@ -10,14 +10,14 @@ namespace BeldeRen
 	{
 		////////////////////////////////////////////
 		#region Private data
-        private DictionaryControl wrapped_ = null;
+        private DesktopDictation.Dictionary.DictionaryControl wrapped_ = null;
         private COM.IObjectSafetyImpl objectSafetyImpl_ = new COM.IObjectSafetyImpl();
 		#endregion
 		////////////////////////////////////////////
 
 		////////////////////////////////////////////
 		#region Constructors
-		internal DictionaryControlPresenter(DictionaryControl wrappedObject)
+		internal DictionaryControlPresenter(DesktopDictation.Dictionary.DictionaryControl wrappedObject)
 		{
             this.wrapped_ = wrappedObject;
 		}

@@ -39,7 +39,7 @@ namespace BeldeRen
             {
                 Logging.Logger = new DDCaptureLogger();
 
-                NotificationDisplay.Notification.NotificationDisplay = new NotificationDisplay.DefaultNotificationDisplay();
+                DesktopDictation.NotificationDisplay.Notification.NotificationDisplay = new DesktopDictation.NotificationDisplay.DefaultNotificationDisplay();
             }
             Util.logApplicationVersion();
 

@@ -1,4 +1,3 @@
-using DD.ApplicationControl;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

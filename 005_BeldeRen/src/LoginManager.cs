@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using ApplicationInterfaceLib;
 using BeldeRen.COM;
 using DesktopDictation;
 using DesktopDictation.UI;
@@ -11,12 +10,8 @@ using DesktopDictation.DictationTarget;
 using DorriNia;
 using System.Threading;
 using System.Collections.Generic;
-using EvnoRexCds;
-using DesktopDictation.LogFileUploader;
 using System.Collections.Specialized;
 using DesktopDictation.Extensions;
-using DesktopDictation.Services;
-using DesktopDictation.Base;
 using DesktopDictation.NotificationDisplay;
 using DesktopDictation.Option;
 using System.ComponentModel;
@@ -155,18 +150,18 @@ namespace BeldeRen
 
         private void InitServerConnection()
         {
-            string cdsUrl = AppSettings.get("ProfileListFactory.ProfileListCds.URL", "https://cds.dictation.example/cds");
-            string cdsCustomerId = AppSettings.get("ProfileListFactory.ProfileListCds.CustomerID", "demo");
-            string cdsHomeOid = AppSettings.get("ProfileListFactory.ProfileListCds.AuthorSetOID", "2.16.840.1.113883.3.21.1124.21.36161.3180601/A~Author");
+            string cdsUrl = DesktopDictation.AppSettings.get("ProfileListFactory.ProfileListCds.URL", "https://cds.dictation.example/cds");
+            string cdsCustomerId = DesktopDictation.AppSettings.get("ProfileListFactory.ProfileListCds.CustomerID", "demo");
+            string cdsHomeOid = DesktopDictation.AppSettings.get("ProfileListFactory.ProfileListCds.AuthorSetOID", "2.16.840.1.113883.3.21.1124.21.36161.3180601/A~Author");
 
             _serverConnection = new DorriNia.ServerConnectionFactoryClass().constructServerConnection(cdsUrl, "no-user", "no-password", cdsCustomerId);
             _serverConnection.setGlobalCdsHome(cdsHomeOid);
 
-            string proxyServer = AppSettings.get("ProxyServer", null);
+            string proxyServer = DesktopDictation.AppSettings.get("ProxyServer", null);
             if (proxyServer != null && proxyServer.Length > 0)
             {
                 _serverConnection.proxyServer = proxyServer;
-                string sPort = AppSettings.get("ProxyPort", null);
+                string sPort = DesktopDictation.AppSettings.get("ProxyPort", null);
                 if (sPort == null)
                 {
                     throw new Exception("A proxy port is required");
@@ -183,8 +178,8 @@ namespace BeldeRen
                 }
 
                 _serverConnection.proxyPort = proxyPort;
-                _serverConnection.proxyUserName = AppSettings.get("ProxyUser", null);
-                string proxyPassword = AppSettings.get("ProxyPassword", null);
+                _serverConnection.proxyUserName = DesktopDictation.AppSettings.get("ProxyUser", null);
+                string proxyPassword = DesktopDictation.AppSettings.get("ProxyPassword", null);
 
                 if (proxyPassword != null)
                 {
@@ -303,27 +298,27 @@ namespace BeldeRen
             {
                 if (serverConnection.baseEndpoint == null || serverConnection.baseEndpoint.Trim() == "")
                 {
-                    serverConnection.baseEndpoint = AppSettings.get("ProfileListFactory.ProfileListCds.URL", "https://cds.dictation.example/cds");
+                    serverConnection.baseEndpoint = DesktopDictation.AppSettings.get("ProfileListFactory.ProfileListCds.URL", "https://cds.dictation.example/cds");
                 }
 
                 if (serverConnection.account == null || serverConnection.account.Trim() == "")
                 {
-                    serverConnection.account = AppSettings.get("ProfileListFactory.ProfileListCds.CustomerID", "demo");
+                    serverConnection.account = DesktopDictation.AppSettings.get("ProfileListFactory.ProfileListCds.CustomerID", "demo");
                 }
 
                 if (serverConnection.getCdsHome() == null ||
                     serverConnection.getCdsHome().getRoot() == null ||
                     serverConnection.getCdsHome().getRoot().Trim() == string.Empty)
                 {
-                    serverConnection.setGlobalCdsHome(AppSettings.get("ProfileListFactory.ProfileListCds.AuthorSetOID", "2.16.840.1.113883.3.21.1124.21.36161.3180601/A~Author"));
+                    serverConnection.setGlobalCdsHome(DesktopDictation.AppSettings.get("ProfileListFactory.ProfileListCds.AuthorSetOID", "2.16.840.1.113883.3.21.1124.21.36161.3180601/A~Author"));
                 }
             }
 
-            string proxyServer = AppSettings.get("ProxyServer", null);
+            string proxyServer = DesktopDictation.AppSettings.get("ProxyServer", null);
             if (proxyServer != null && proxyServer.Length > 0)
             {
                 serverConnection.proxyServer = proxyServer;
-                string sPort = AppSettings.get("ProxyPort", null);
+                string sPort = DesktopDictation.AppSettings.get("ProxyPort", null);
                 if (sPort == null)
                 {
                     throw new Exception("A proxy port is required");
@@ -340,8 +335,8 @@ namespace BeldeRen
                 }
 
                 serverConnection.proxyPort = proxyPort;
-                serverConnection.proxyUserName = AppSettings.get("ProxyUser", null);
-                string proxyPassword = AppSettings.get("ProxyPassword", null);
+                serverConnection.proxyUserName = DesktopDictation.AppSettings.get("ProxyUser", null);
+                string proxyPassword = DesktopDictation.AppSettings.get("ProxyPassword", null);
 
                 if (proxyPassword != null)
                 {
@@ -629,7 +624,7 @@ namespace BeldeRen
         private void InitAdminConsoleHttpServer()
         {
             int Port = 7621; // Default port
-            string sPort = AppSettings.get("AdminConsoleHttpPort", null);
+            string sPort = DesktopDictation.AppSettings.get("AdminConsoleHttpPort", null);
             if (sPort != null)
             {
                 try
@@ -897,7 +892,7 @@ namespace BeldeRen
                 if (fi != FormIdentifier.Options)   // The Options form isn't specific to a speaker account and it may already be open before we switch accounts.
                 {
                     // If we are told to select the APPLICATION_HANDLER tab, but handlers shouldn't be shown at this point, skip showing the form entirely
-                    if (fi == FormIdentifier.AppHandlers && AppSettings.get("Options.ShowApplicationHandlers", false) == false)
+                    if (fi == FormIdentifier.AppHandlers && DesktopDictation.AppSettings.get("Options.ShowApplicationHandlers", false) == false)
                     {
                         return;
                     }

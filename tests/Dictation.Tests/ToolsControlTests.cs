@@ -61,7 +61,7 @@ namespace Dictation.Tests
         public void WordAddedInTheDictionaryReachesTheSpeakersWordsAndARemovedOneGoes()
         {
             FluencyFormFactory factory = LoggedInFactory("drwords");
-            var dictionary = factory.RetrieveFluencyForm(FormIdentifier.Dictionary).GetWrappedInstanceAs<DictionaryControl>();
+            var dictionary = factory.RetrieveFluencyForm(FormIdentifier.Dictionary).GetWrappedInstanceAs<DesktopDictation.Dictionary.DictionaryControl>();
             DictionaryCache.Singleton.SetRecognizer(factory.AmccProperties.AsyncRecognizer, factory.AmccProperties.UserManager, factory.AmccProperties.UserSettings);
 
             dictionary.AddWord(" Nexium ", "");

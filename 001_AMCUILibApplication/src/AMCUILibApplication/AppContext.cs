@@ -1,3 +1,5 @@
+using AppSettings = DesktopDictation.AppSettings;
+using FormClosedEventHandler = BeldeRen.FormClosedEventHandler;
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -271,6 +273,7 @@ namespace AMCUILibApplication
                 loginManager.CurrentProfileChanged += new LoginManager.CurrentProfileChangedHandler(loginManager_CurrentProfileChanged);
                 toolsForm.FormOpened += new FormOpenedEventHandler(toolsForm_FormOpened);
                 toolsForm.FormClosed += new FormClosedEventHandler(toolsForm_FormClosed);
+                controlBar.Quit += () => Application.Exit();
                                 
 
                 bool bShowPill = AppSettings.get("MainApplication.ShowPill", false);
@@ -321,7 +324,11 @@ namespace AMCUILibApplication
             recCtrl.SetRecognizer(recognizer, userManager, userSettings);
 
             // The stored recognizer is what isReady checks, so it stays null until the first
-            // profile change.
+            // profile change. Its results go to the host through recognizer_resultFinalized.
+            if (m_AsyncRecognizer != null)
+                m_AsyncRecognizer.resultFinalized -= recognizer_resultFinalized;
+            if (recognizer != null)
+                recognizer.resultFinalized += recognizer_resultFinalized;
             m_AsyncRecognizer = recognizer;
         }
         void recognizer_resultFinalized(AsyncRecognizer rec, AsyncResult result)
