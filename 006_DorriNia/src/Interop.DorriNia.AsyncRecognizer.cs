@@ -180,6 +180,14 @@ namespace DorriNia
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
         void changePassword([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string newPassword);
+        /// <summary>
+        /// An administrator (the connection's user) adds a user, or sets a user's password.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        UserSettings createUser([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string loginName, [In, MarshalAs(UnmanagedType.BStr)] string password);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(6)]
+        void setPassword([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string speakerId, [In, MarshalAs(UnmanagedType.BStr)] string newPassword);
     }
 
     [ComImport, Guid("4A18F588-07F9-4CD8-9398-6992AE39B0B8"), CoClass(typeof(AsyncRecognizerFactoryClass))]
@@ -201,6 +209,11 @@ namespace DorriNia
         public virtual extern AsyncRecognizer constructAsyncRecognizer([In, MarshalAs(UnmanagedType.Interface)] UserManager userManager);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
         public virtual extern void changePassword([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string newPassword);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        public virtual extern UserSettings createUser([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string loginName, [In, MarshalAs(UnmanagedType.BStr)] string password);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(6)]
+        public virtual extern void setPassword([In, MarshalAs(UnmanagedType.Interface)] serverConnection connection, [In, MarshalAs(UnmanagedType.BStr)] string speakerId, [In, MarshalAs(UnmanagedType.BStr)] string newPassword);
     }
 
     /// <summary>

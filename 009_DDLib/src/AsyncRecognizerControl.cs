@@ -48,7 +48,7 @@ namespace DDLib
 
             Util.logApplicationVersion();
 
-            NotificationDisplay.Notification.NotificationDisplay = new NotificationDisplay.DefaultNotificationDisplay();
+            DesktopDictation.NotificationDisplay.Notification.NotificationDisplay = new DesktopDictation.NotificationDisplay.DefaultNotificationDisplay();
             _myImpl = new AMCUILibApplication();
         }
 

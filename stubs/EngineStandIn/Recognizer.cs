@@ -32,6 +32,39 @@ namespace EngineStandIn
             File.WriteAllText(Path.Combine(UserManager.UsersFolder, user.SpeakerId + ".json"), JsonConvert.SerializeObject(user, Formatting.Indented));
         }
 
+        /// <summary>
+        /// An administrator adds a user, whose speaker id is its login name; null when one with
+        /// that name exists.
+        /// </summary>
+        public UserSettings createUser(serverConnection connection, string loginName, string password)
+        {
+            SignedInAdmin(connection);
+            if (File.Exists(Path.Combine(UserManager.UsersFolder, loginName + ".json")))
+            {
+                return null;
+            }
+            var user = new UserSettingsData { SpeakerId = loginName, Name = loginName, Password = password };
+            File.WriteAllText(Path.Combine(UserManager.UsersFolder, loginName + ".json"), JsonConvert.SerializeObject(user, Formatting.Indented));
+            return user;
+        }
+
+        public void setPassword(serverConnection connection, string speakerId, string newPassword)
+        {
+            SignedInAdmin(connection);
+            UserSettingsData user = UserManager.Load(speakerId);
+            user.Password = newPassword;
+            File.WriteAllText(Path.Combine(UserManager.UsersFolder, speakerId + ".json"), JsonConvert.SerializeObject(user, Formatting.Indented));
+        }
+
+        private static void SignedInAdmin(serverConnection connection)
+        {
+            string admin;
+            if (!SignedInUser(connection).Properties.TryGetValue("DD.isAdmin", out admin) || !bool.Parse(admin))
+            {
+                throw new UnauthorizedAccessException("403 Forbidden - " + connection.userName + " is not an admin");
+            }
+        }
+
         private static UserSettingsData SignedInUser(serverConnection connection)
         {
             UserSettingsData user = Directory.GetFiles(UserManager.UsersFolder, "*.json")

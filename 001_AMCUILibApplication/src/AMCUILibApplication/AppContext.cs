@@ -416,6 +416,24 @@ namespace AMCUILibApplication
             }
         }
 
+        /// <summary>
+        /// Signs in with the launcher's user name, password, account and server address (empty
+        /// ones take the configured defaults); 1 when a speaker is then logged in, 0 otherwise.
+        /// </summary>
+        public int login(string userName, string password, string account, string baseEndpoint)
+        {
+            Logging.writeLine(" === login " + userName);
+            try
+            {
+                loginManager.Login(userName, password, account, baseEndpoint, string.Empty);
+            }
+            catch (Exception e)
+            {
+                Logging.writeLine("login failed", e);
+            }
+            return m_AsyncRecognizer != null ? 1 : 0;
+        }
+
         public void setDictationTarget(int targetHandle)
         {
             Logging.writeLine(" === setDictationTarget");

@@ -13,7 +13,6 @@ namespace DesktopDictation.ProfileTraining
     /// </summary>
     public class ProfileTrainingControl : UserControl
     {
-        public const string EnrollmentProgressProperty = "DD.EnrollmentProgress";
         private const int AllowedRepetitionsPerSource = 5;
         private const int RequiredPercentageAlphaOnly = 50;
 
@@ -61,12 +60,9 @@ namespace DesktopDictation.ProfileTraining
             Enabled = enabled;
         }
 
-        /// <summary>
-        /// How much enrollment the speaker has recorded, in milliseconds, as their settings keep it.
-        /// </summary>
         public int GetEnrollmentProgress()
         {
-            return amccProperties_.UserSettings.getIntProperty(EnrollmentProgressProperty, 0);
+            return Enrollment.EnrollmentDictationController.GetEnrollmentProgress(amccProperties_.UserSettings);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using BeldeRen.COM;
 using System.Runtime.InteropServices;
 using DDLib.ComWrapper;
 
