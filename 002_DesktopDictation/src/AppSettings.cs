@@ -160,6 +160,22 @@ namespace DesktopDictation
             return (value != null);
         }
 
+        /// <summary>
+        /// The settings whose names start with the prefix, by the rest of their names.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, string> getAllWithPrefix(string prefix)
+        {
+            var settings = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (string key in System.Configuration.ConfigurationManager.AppSettings.AllKeys)
+            {
+                if (key.StartsWith(prefix, StringComparison.Ordinal))
+                {
+                    settings[key.Substring(prefix.Length)] = System.Configuration.ConfigurationManager.AppSettings[key];
+                }
+            }
+            return settings;
+        }
+
         public static void set(string setting, string value)
         {
             // A null value stored here hides the configuration file entry and makes tryGet report

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Diagnostics;
 using DorriNia;
 using DesktopDictation.Extensions;
@@ -17,19 +16,9 @@ namespace DesktopDictation
         public const string SettingPrefix = "CustomGrammar.";
         public const string FieldIdPrefix = "DD.CustomGrammar.";
 
-        private readonly Dictionary<string, string> commands_ = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> commands_ = AppSettings.getAllWithPrefix(SettingPrefix);
         private AsyncRecognizer recognizer_;
 
-        public FieldManagerCustomGrammar()
-        {
-            foreach (string key in ConfigurationManager.AppSettings.AllKeys)
-            {
-                if (key.StartsWith(SettingPrefix, StringComparison.Ordinal))
-                {
-                    commands_[key.Substring(SettingPrefix.Length)] = ConfigurationManager.AppSettings[key];
-                }
-            }
-        }
 
         public void setRecognizer(AsyncRecognizer recognizer)
         {

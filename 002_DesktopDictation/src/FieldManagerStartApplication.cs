@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Diagnostics;
 using DorriNia;
 using DesktopDictation.Extensions;
@@ -16,19 +15,9 @@ namespace DesktopDictation
         public const string SettingPrefix = "StartApplication.";
         public const string FieldIdPrefix = "DD.StartApplication.";
 
-        private readonly Dictionary<string, string> programs_ = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> programs_ = AppSettings.getAllWithPrefix(SettingPrefix);
         private AsyncRecognizer recognizer_;
 
-        public FieldManagerStartApplication()
-        {
-            foreach (string key in ConfigurationManager.AppSettings.AllKeys)
-            {
-                if (key.StartsWith(SettingPrefix, StringComparison.Ordinal))
-                {
-                    programs_[key.Substring(SettingPrefix.Length)] = ConfigurationManager.AppSettings[key];
-                }
-            }
-        }
 
         public void setRecognizer(AsyncRecognizer recognizer)
         {

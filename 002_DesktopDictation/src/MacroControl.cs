@@ -27,11 +27,6 @@ namespace DesktopDictation
             Controls.Add(edit);
         }
 
-        public string[] Commands
-        {
-            get { return commands_.Items.Cast<string>().ToArray(); }
-        }
-
         public void SetAmccProperties(AmccProperties amccProperties)
         {
             amccProperties_ = amccProperties;

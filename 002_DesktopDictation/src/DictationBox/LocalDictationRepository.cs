@@ -35,11 +35,6 @@ namespace DesktopDictation.DictationBox
             File.WriteAllText(FileOf(name), text);
         }
 
-        public void Delete(string name)
-        {
-            File.Delete(FileOf(name));
-        }
-
         private string FileOf(string name)
         {
             return Path.Combine(folder_, string.Concat(name.Split(Path.GetInvalidFileNameChars())) + ".txt");

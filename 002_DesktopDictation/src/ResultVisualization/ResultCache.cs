@@ -31,14 +31,6 @@ namespace DesktopDictation.ResultVisualization
             }
         }
 
-        public string[] GetResults()
-        {
-            lock (results_)
-            {
-                return new List<string>(results_).ToArray();
-            }
-        }
-
         private void recognizer_resultFinalized(AsyncRecognizer recognizer, AsyncResult result)
         {
             AsyncResultAlternative alternative = result.GetBestAlternative();
