@@ -82,7 +82,7 @@ namespace DesktopDictation
                 case FormIdentifier.SignIn:
                     return new FluencyForm(formId, "Sign in", new SignInControl(this));
                 case FormIdentifier.ChangePass:
-                    return new FluencyForm(formId, "Change password", new ChangePasswordControl(ServerConnection));
+                    return new FluencyForm(formId, "Change password", new ChangePasswordControl(AmccProperties.UserManager != null ? AmccProperties.UserManager.getServerConnection() : ServerConnection));
                 case FormIdentifier.DomainSelect:
                     return new FluencyForm(formId, "Domain", new DomainSelectionControl(this));
                 case FormIdentifier.AppHandlers:

@@ -6,7 +6,7 @@ namespace DesktopDictation
 {
     /// <summary>
     /// Logs the speaker out after the user setting DD.AutomaticallyLogout minutes without speech
-    /// (0: never), by raising DoTheLogout once.
+    /// (0: never), by raising DoTheLogout once on the main UI thread.
     /// </summary>
     public class Logout_Manager
     {
@@ -47,11 +47,23 @@ namespace DesktopDictation
             loggedOut_ = true;
             idleTimer_.Dispose();
             Logging.writeLine(String.Format("Logout_Manager: no speech for {0} minutes, logging out", logoutMinutes_));
-            EventHandler handler = DoTheLogout;
-            if (handler != null)
+            UiThreadUtil.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
             {
-                handler(this, EventArgs.Empty);
-            }
+                EventHandler handler = DoTheLogout;
+                if (handler != null)
+                {
+                    handler(this, EventArgs.Empty);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Stops watching, for a manager that another one replaces.
+        /// </summary>
+        public void stop()
+        {
+            idleTimer_.Dispose();
+            setRecognizer(null);
         }
 
         private void recognizer_speechDetected(AsyncRecognizer recognizer)

@@ -27,12 +27,14 @@ namespace DesktopDictation
         public string getSpeakerId() { return speakerId_; }
 
         /// <summary>
-        /// Throws when the engine refuses the user, when a speaker is unknown, or when the user
-        /// names a speaker or settings account other than their own without being an admin.
+        /// Throws when the connection has no CDS home, when the engine refuses the user, when a
+        /// speaker is unknown, or when the user names a speaker or settings account other than
+        /// their own without being an admin.
         /// </summary>
         public void AttemptLogin(CurrentProfileChangedEventArgs args)
         {
             serverConnection connection = (serverConnection)args.ServerConnection;
+            ensureCdsHomeInServerConnection(connection);
             AsyncRecognizerFactory factory = new AsyncRecognizerFactoryClass();
             UserManager userManager = factory.constructUserManager(connection);
 

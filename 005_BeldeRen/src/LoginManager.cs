@@ -209,6 +209,7 @@ namespace BeldeRen
         }
         private void SetLogoutManager()
         {
+            if (logoutManager_ != null) logoutManager_.stop();
             logoutManager_ = new Logout_Manager(userSettings_);
             logoutManager_.setRecognizer(recognizer_);
             logoutManager_.DoTheLogout += new EventHandler(delegate(object sender, EventArgs eventargs)

@@ -46,7 +46,7 @@ namespace Dictation.Tests
         {
             engine_.AddSpeaker("drbutton", "button-secret");
             var login = new RecognizerFactory();
-            login.AttemptLogin(new CurrentProfileChangedEventArgs(new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", "drbutton", "button-secret", "demo")));
+            login.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection("drbutton", "button-secret")));
             AsyncRecognizer recognizer = login.getRecognizer();
             var recording = new RecordingControl();
             BeldeRen.ISpeechMikeHandler speechMike = recording.GetSpeechMikeHandler();

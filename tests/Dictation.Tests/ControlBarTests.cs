@@ -28,7 +28,7 @@ namespace Dictation.Tests
         {
             engine_.AddSpeaker(speakerId, "bar-secret");
             var factory = new RecognizerFactory();
-            factory.AttemptLogin(new CurrentProfileChangedEventArgs(new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", speakerId, "bar-secret", "demo")));
+            factory.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection(speakerId, "bar-secret")));
             return factory.getRecognizer();
         }
 
@@ -54,6 +54,15 @@ namespace Dictation.Tests
             string log = File.ReadAllText(logger.LogFile);
             Assert.Contains("Notification 1021 HIDE Error: Unable to sign in. Please check your user name and password.", log);
             Assert.Contains("Notification 100 Info Dictation: Could not dictate into the window", log);
+        }
+
+        [Fact]
+        public void TheBarShowsTheSignedInNameOrAsksToSignIn()
+        {
+            AsyncRecognizer recognizer = LogIn("drnamed");
+            UserSettings nobody = null;
+            Assert.Equal("Please sign in", nobody.GetLoginName(null, null));
+            Assert.Equal("drnamed", new AsyncRecognizerFactoryClass().constructUserManager(EngineFixture.Connection("drnamed", "bar-secret")).getSettings("drnamed").GetLoginName(recognizer, null));
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace Dictation.Tests
         {
             engine_.AddSpeaker("dreditor", "editor-secret");
             var login = new RecognizerFactory();
-            login.AttemptLogin(new CurrentProfileChangedEventArgs(new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", "dreditor", "editor-secret", "demo")));
+            login.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection("dreditor", "editor-secret")));
             var editor = new EngineStandIn.Editor();
             var controller = new AudioEditController(login.getRecognizer(), new EngineStandIn.AmeSpeechControl());
             var inserted = new List<string>();

@@ -23,6 +23,16 @@ namespace Dictation.Tests
             DesktopDictation.Logging.Logger = new DesktopDictation.DDCaptureLogger();
         }
 
+        /// <summary>
+        /// A connection to the test server with the CDS home set, as the program's own connection has.
+        /// </summary>
+        public static DorriNia.serverConnection Connection(string userName, string password)
+        {
+            DorriNia.serverConnection connection = new DorriNia.ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", userName, password, "demo");
+            connection.setGlobalCdsHome("2.16.840.1/A~Author");
+            return connection;
+        }
+
         public void AddSpeaker(string speakerId, string password = null, bool admin = false)
         {
             Directory.CreateDirectory(Path.Combine(DataFolder, "users"));

@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using DesktopDictation;
 using DesktopDictation.Profiles;
 using DorriNia;
@@ -21,20 +25,12 @@ namespace Dictation.Tests
             engine_ = engine;
         }
 
-        private static serverConnection Connection(string userName, string password)
-        {
-            serverConnection connection = new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", userName, password, "demo");
-            connection.setGlobalCdsHome("2.16.840.1/A~Author");
-            return connection;
-        }
-
         [Fact]
         public void UserLogsInForTheirSpeakerAndLogsOut()
         {
             engine_.AddSpeaker("drwhite", "white-secret");
             var factory = new RecognizerFactory();
-            serverConnection connection = Connection("drwhite", "white-secret");
-            RecognizerFactory.ensureCdsHomeInServerConnection(connection);
+            serverConnection connection = EngineFixture.Connection("drwhite", "white-secret");
             CdsCredentialVerifier.verifyCredentials(connection);
             Assert.False(PasswordPolicyUtil.CheckPasswordChangePolicies(new CurrentProfileChangedEventArgs(connection)).PasswordChangeRequired);
 
@@ -62,27 +58,58 @@ namespace Dictation.Tests
             var factory = new RecognizerFactory();
 
             const int accessDenied = unchecked((int)0x80070005);
-            Assert.Equal(accessDenied, Assert.Throws<COMException>(() => factory.AttemptLogin(new CurrentProfileChangedEventArgs(Connection("drgrey", "guess")))).ErrorCode);
-            Assert.Equal(accessDenied, Assert.Throws<COMException>(() => CdsCredentialVerifier.verifyCredentials(Connection("nobody", "grey-secret"))).ErrorCode);
+            Assert.Equal(accessDenied, Assert.Throws<COMException>(() => factory.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection("drgrey", "guess")))).ErrorCode);
+            Assert.Equal(accessDenied, Assert.Throws<COMException>(() => CdsCredentialVerifier.verifyCredentials(EngineFixture.Connection("nobody", "grey-secret"))).ErrorCode);
             Assert.Null(factory.getRecognizer());
 
-            Exception refused = Assert.Throws<Exception>(() => factory.AttemptLogin(new CurrentProfileChangedEventArgs((IServerConnection)Connection("drgrey", "grey-secret"), "drblack", "drblack")));
+            Exception refused = Assert.Throws<Exception>(() => factory.AttemptLogin(new CurrentProfileChangedEventArgs((IServerConnection)EngineFixture.Connection("drgrey", "grey-secret"), "drblack", "drblack")));
             Assert.Equal(RecognizerFactory.ERR_INSUFFICIENT_PRIVILEGES, refused.Message);
 
-            factory.AttemptLogin(new CurrentProfileChangedEventArgs(Connection("admin", "admin-secret"), "admin", ObjectIdTools.construct("drblack")));
+            factory.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection("admin", "admin-secret"), "admin", ObjectIdTools.construct("drblack")));
             Assert.Equal("admin", factory.getRecognizer().getSpeakerId());
             Assert.Equal("drblack", factory.getUserSettings().getSpeakerId());
 
-            serverConnection homeless = Connection("drgrey", "grey-secret");
+            serverConnection homeless = EngineFixture.Connection("drgrey", "grey-secret");
             homeless.setGlobalCdsHome("");
-            Assert.Equal(RecognizerFactory.ERR_CANT_FETCH_CDSHOME, Assert.Throws<Exception>(() => RecognizerFactory.ensureCdsHomeInServerConnection(homeless)).Message);
+            Assert.Equal(RecognizerFactory.ERR_CANT_FETCH_CDSHOME, Assert.Throws<Exception>(() => factory.AttemptLogin(new CurrentProfileChangedEventArgs(homeless))).Message);
+        }
+
+        [Fact]
+        public void AutoLogoutIsRaisedOnTheMainUiThreadAndNotByAReplacedManager()
+        {
+            engine_.AddSpeaker("dridle", "idle-secret");
+            var factory = new RecognizerFactory();
+            factory.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection("dridle", "idle-secret")));
+            Assert.True(UiThreadUtil.isMainUiThread());
+            var raisedOnMainUiThread = new List<bool>();
+            var replaced = new Logout_Manager(factory.getUserSettings());
+            replaced.setRecognizer(factory.getRecognizer());
+            replaced.DoTheLogout += (sender, e) => raisedOnMainUiThread.Add(false);
+            replaced.stop();
+            var current = new Logout_Manager(factory.getUserSettings());
+            current.setRecognizer(factory.getRecognizer());
+            current.DoTheLogout += (sender, e) => raisedOnMainUiThread.Add(UiThreadUtil.isMainUiThread());
+
+            Task.Run(() =>
+            {
+                replaced.CheckIdleTime(DateTime.UtcNow.AddMinutes(16));
+                current.CheckIdleTime(DateTime.UtcNow.AddMinutes(16));
+            }).Wait();
+            Assert.Empty(raisedOnMainUiThread);
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.Equal(new[] { true }, raisedOnMainUiThread);
+            current.stop();
         }
 
         [Fact]
         public void AutoLoginSignsInAgainFromWhatTheLastLoginPersisted()
         {
             engine_.AddSpeaker("drred", "red-secret");
-            serverConnection signedIn = Connection("drred", "red-secret");
+            serverConnection signedIn = EngineFixture.Connection("drred", "red-secret");
             AutoLogin.persistAutoLoginInformation(signedIn);
             ServerConnectionPersistence.saveServerConnection(signedIn);
 

@@ -29,7 +29,7 @@ namespace Dictation.Tests
         {
             engine_.AddSpeaker(speakerId, "macro-secret");
             var factory = new RecognizerFactory();
-            factory.AttemptLogin(new CurrentProfileChangedEventArgs(new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", speakerId, "macro-secret", "demo")));
+            factory.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection(speakerId, "macro-secret")));
             return new AmccProperties { AsyncRecognizer = factory.getRecognizer(), UserManager = factory.getUserManager(), UserSettings = factory.getUserSettings() };
         }
 

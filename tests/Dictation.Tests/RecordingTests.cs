@@ -24,7 +24,7 @@ namespace Dictation.Tests
         private AsyncRecognizer LogIn(string speakerId)
         {
             engine_.AddSpeaker(speakerId, "mic-secret");
-            serverConnection connection = new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", speakerId, "mic-secret", "demo");
+            serverConnection connection = EngineFixture.Connection(speakerId, "mic-secret");
             var factory = new RecognizerFactory();
             factory.AttemptLogin(new CurrentProfileChangedEventArgs(connection));
             return factory.getRecognizer();

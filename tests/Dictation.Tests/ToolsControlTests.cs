@@ -26,7 +26,7 @@ namespace Dictation.Tests
         {
             engine_.AddSpeaker(speakerId, "tools-secret");
             var login = new RecognizerFactory();
-            login.AttemptLogin(new CurrentProfileChangedEventArgs(new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", speakerId, "tools-secret", "demo")));
+            login.AttemptLogin(new CurrentProfileChangedEventArgs(EngineFixture.Connection(speakerId, "tools-secret")));
             var factory = new FluencyFormFactory();
             factory.SetAmccProperties(new AmccProperties { AsyncRecognizer = login.getRecognizer(), UserManager = login.getUserManager(), UserSettings = login.getUserSettings() });
             return factory;

@@ -19,15 +19,10 @@ namespace Dictation.Tests
             engine_ = engine;
         }
 
-        private static serverConnection Connection(string userName, string password)
-        {
-            return new ServerConnectionFactoryClass().constructServerConnection("https://cds.test/cds", userName, password, "demo");
-        }
-
         [Fact]
         public void SignInWindowRaisesTheTypedUserAndItsOpenAndClose()
         {
-            var factory = new FluencyFormFactory { ServerConnection = Connection("no-user", "no-password") };
+            var factory = new FluencyFormFactory { ServerConnection = EngineFixture.Connection("no-user", "no-password") };
             var events = new List<string>();
             var signIns = new List<CurrentProfileChangedEventArgs>();
             factory.FormOpened += formId => events.Add("opened " + formId);
@@ -63,7 +58,7 @@ namespace Dictation.Tests
         {
             engine_.AddSpeaker("drdomain", "domain-secret");
             var factory = new FluencyFormFactory();
-            UserManager userManager = new AsyncRecognizerFactoryClass().constructUserManager(Connection("drdomain", "domain-secret"));
+            UserManager userManager = new AsyncRecognizerFactoryClass().constructUserManager(EngineFixture.Connection("drdomain", "domain-secret"));
             UserSettings userSettings = userManager.getSettings("drdomain");
             factory.SetAmccProperties(new AmccProperties { UserManager = userManager, UserSettings = userSettings });
             var changes = new List<string>();
@@ -79,19 +74,20 @@ namespace Dictation.Tests
         }
 
         [Fact]
-        public void ChangePasswordNeedsTheCurrentOneAndTheNewOneTwice()
+        public void ChangePasswordNeedsTheCurrentOneAndTheNewOneTwiceForTheSignedInSpeaker()
         {
             engine_.AddSpeaker("drpass", "old-secret");
-            serverConnection connection = Connection("drpass", "old-secret");
-            var factory = new FluencyFormFactory { ServerConnection = connection };
+            serverConnection connection = EngineFixture.Connection("drpass", "old-secret");
+            var factory = new FluencyFormFactory { ServerConnection = EngineFixture.Connection("no-user", "no-password") };
+            factory.SetAmccProperties(new AmccProperties { UserManager = new AsyncRecognizerFactoryClass().constructUserManager(connection) });
             var change = factory.RetrieveFluencyForm(FormIdentifier.ChangePass).GetWrappedInstanceAs<ChangePasswordControl>();
 
             Assert.False(change.ChangePassword("wrong", "new-secret", "new-secret"));
             Assert.False(change.ChangePassword("old-secret", "new-secret", "other"));
             Assert.True(change.ChangePassword("old-secret", "new-secret", "new-secret"));
             Assert.Equal("new-secret", connection.password);
-            new AsyncRecognizerFactoryClass().constructUserManager(Connection("drpass", "new-secret"));
-            Assert.Throws<System.Runtime.InteropServices.COMException>(() => new AsyncRecognizerFactoryClass().constructUserManager(Connection("drpass", "old-secret")));
+            new AsyncRecognizerFactoryClass().constructUserManager(EngineFixture.Connection("drpass", "new-secret"));
+            Assert.Throws<System.Runtime.InteropServices.COMException>(() => new AsyncRecognizerFactoryClass().constructUserManager(EngineFixture.Connection("drpass", "old-secret")));
         }
     }
 }

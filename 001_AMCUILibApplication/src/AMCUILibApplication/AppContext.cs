@@ -418,7 +418,8 @@ namespace AMCUILibApplication
 
         /// <summary>
         /// Signs in with the launcher's user name, password, account and server address (empty
-        /// ones take the configured defaults); 1 when a speaker is then logged in, 0 otherwise.
+        /// ones take the configured defaults); 1 when a speaker is then logged in, 0 when the
+        /// sign-in fails or nobody is logged in.
         /// </summary>
         public int login(string userName, string password, string account, string baseEndpoint)
         {
@@ -430,6 +431,7 @@ namespace AMCUILibApplication
             catch (Exception e)
             {
                 Logging.writeLine("login failed", e);
+                return 0;
             }
             return m_AsyncRecognizer != null ? 1 : 0;
         }

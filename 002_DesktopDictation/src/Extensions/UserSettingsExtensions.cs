@@ -48,11 +48,11 @@ namespace DesktopDictation
         }
 
         /// <summary>
-        /// The name the bar shows for who is logged in; empty when nobody is.
+        /// The name the bar shows for who is logged in; "Please sign in" when nobody is.
         /// </summary>
         public static string GetLoginName(this UserSettings userSettings, AsyncRecognizer recognizer, UserManager userManager)
         {
-            return userSettings == null ? string.Empty : userSettings.getName();
+            return userSettings == null ? Pill.PillSharedData.DISPLAY_PLEASESIGNIN : userSettings.getName();
         }
 
         public static UserSettings getUserSettings(this UserManager userManager, string speakerId)

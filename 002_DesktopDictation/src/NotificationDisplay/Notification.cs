@@ -48,7 +48,7 @@ namespace DesktopDictation.NotificationDisplay
     public static class Notification
     {
         /// <summary>
-        /// HIDE: the message is for the log and the bar's text, not a pop-up.
+        /// HIDE: the message is for the log only; the bar does not show it, nor a pop-up.
         /// </summary>
         public enum Level
         {
