@@ -7,11 +7,12 @@ namespace DesktopDictation
 {
     /// <summary>
     /// Writes log lines to a file of its own under the user's capture-log folder, one file per
-    /// process start. setLogFile opens the file; a line written before that opens it too.
+    /// process start, named with the prefix that a log upload looks for. setLogFile opens the file;
+    /// a line written before that opens it too.
     /// </summary>
     public class DDCaptureLogger : ILogger
     {
-        private const string LogFilePrefix = "DesktopDictation_";
+        private const string LogFilePrefix = "FD_CaptureLog_";
         private const int MaxLogFilesKept = 10;
 
         private readonly object writeLock_ = new object();

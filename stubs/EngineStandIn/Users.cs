@@ -13,6 +13,12 @@ namespace EngineStandIn
     {
         private readonly serverConnection connection_;
 
+        /// <summary>
+        /// The engine serializes the calls on its settings objects; the stand-in holds this lock
+        /// while it reads or changes settings and while it reads or writes their files.
+        /// </summary>
+        internal static readonly object SettingsLock = new object();
+
         public UserManager(serverConnection connection)
         {
             connection_ = connection ?? new ServerConnection();
@@ -71,8 +77,11 @@ namespace EngineStandIn
         public void saveSettings(UserSettings settings)
         {
             var saved = (UserSettingsData)settings;
-            saved.ChangeIteration++;
-            File.WriteAllText(FileOf(saved.SpeakerId), JsonConvert.SerializeObject(saved, Formatting.Indented));
+            lock (SettingsLock)
+            {
+                saved.ChangeIteration++;
+                File.WriteAllText(FileOf(saved.SpeakerId), JsonConvert.SerializeObject(saved, Formatting.Indented));
+            }
         }
 
         public serverConnection getServerConnection()
@@ -87,7 +96,10 @@ namespace EngineStandIn
             {
                 throw new FileNotFoundException("No such speaker: " + speakerId, file);
             }
-            return JsonConvert.DeserializeObject<UserSettingsData>(File.ReadAllText(file));
+            lock (SettingsLock)
+            {
+                return JsonConvert.DeserializeObject<UserSettingsData>(File.ReadAllText(file));
+            }
         }
 
         public object updateUserSettingsCacheFor(string speakerId) { throw StandIn.NotServed("updateUserSettingsCacheFor"); }
@@ -129,16 +141,19 @@ namespace EngineStandIn
         public int getVersion() { return Version; }
         public int getChangeIteration() { return ChangeIteration; }
 
-        public void setProperty(string name, string value) { Properties[name] = value; }
-        public bool hasProperty(string name) { return Properties.ContainsKey(name); }
-        public object getPropertyNames() { return Properties.Keys.Cast<object>().ToArray(); }
+        public void setProperty(string name, string value) { lock (UserManager.SettingsLock) { Properties[name] = value; } }
+        public bool hasProperty(string name) { lock (UserManager.SettingsLock) { return Properties.ContainsKey(name); } }
+        public object getPropertyNames() { lock (UserManager.SettingsLock) { return Properties.Keys.Cast<object>().ToArray(); } }
 
         public string getProperty(string name)
         {
             string value;
-            if (!Properties.TryGetValue(name, out value))
+            lock (UserManager.SettingsLock)
             {
-                throw new KeyNotFoundException("No property " + name + " for " + SpeakerId);
+                if (!Properties.TryGetValue(name, out value))
+                {
+                    throw new KeyNotFoundException("No property " + name + " for " + SpeakerId);
+                }
             }
             return value;
         }
@@ -150,23 +165,32 @@ namespace EngineStandIn
 
         public UserSettings deepCopy()
         {
-            return JsonConvert.DeserializeObject<UserSettingsData>(JsonConvert.SerializeObject(this));
+            lock (UserManager.SettingsLock)
+            {
+                return JsonConvert.DeserializeObject<UserSettingsData>(JsonConvert.SerializeObject(this));
+            }
         }
 
         public void mergeParentSettings(UserSettings settings)
         {
             var parent = (UserSettingsData)settings;
-            foreach (var property in parent.Properties.Where(property => !Properties.ContainsKey(property.Key)))
+            lock (UserManager.SettingsLock)
             {
-                Properties.Add(property.Key, property.Value);
+                foreach (var property in parent.Properties.Where(property => !Properties.ContainsKey(property.Key)))
+                {
+                    Properties.Add(property.Key, property.Value);
+                }
             }
         }
 
         public bool equalContent(UserSettings settings)
         {
             var other = (UserSettingsData)settings;
-            return other.Name == Name && other.Group == Group && other.ParentIds.SequenceEqual(ParentIds)
-                && other.Properties.Count == Properties.Count && !other.Properties.Except(Properties).Any();
+            lock (UserManager.SettingsLock)
+            {
+                return other.Name == Name && other.Group == Group && other.ParentIds.SequenceEqual(ParentIds)
+                    && other.Properties.Count == Properties.Count && !other.Properties.Except(Properties).Any();
+            }
         }
 
         public List<Word> Words { get; set; } = new List<Word>();
@@ -177,14 +201,17 @@ namespace EngineStandIn
         public void configureWord(UserWord word)
         {
             var added = new Word { WrittenForm = word.getWrittenForm(), SpokenForm = word.getSpokenForm(), WordClass = word.getWordClass(), Active = word.isActiveForDictation() };
-            Words.RemoveAll(known => known.getInternalForm() == added.getInternalForm());
-            Words.Add(added);
+            lock (UserManager.SettingsLock)
+            {
+                Words.RemoveAll(known => known.getInternalForm() == added.getInternalForm());
+                Words.Add(added);
+            }
         }
 
-        public void removeWord(string word) { Words.RemoveAll(known => known.getInternalForm() == word); }
-        public object getWords() { return Words.Cast<object>().ToArray(); }
-        public void setWords(object words) { Words = ((object[])words).Cast<UserWord>().Select(word => new Word { WrittenForm = word.getWrittenForm(), SpokenForm = word.getSpokenForm() }).ToList(); }
-        public UserWord getWord(string internalForm) { return Words.FirstOrDefault(word => word.getInternalForm() == internalForm); }
+        public void removeWord(string word) { lock (UserManager.SettingsLock) { Words.RemoveAll(known => known.getInternalForm() == word); } }
+        public object getWords() { lock (UserManager.SettingsLock) { return Words.Cast<object>().ToArray(); } }
+        public void setWords(object words) { lock (UserManager.SettingsLock) { Words = ((object[])words).Cast<UserWord>().Select(word => new Word { WrittenForm = word.getWrittenForm(), SpokenForm = word.getSpokenForm() }).ToList(); } }
+        public UserWord getWord(string internalForm) { lock (UserManager.SettingsLock) { return Words.FirstOrDefault(word => word.getInternalForm() == internalForm); } }
         public int getPropertyType(string name) { throw StandIn.NotServed("getPropertyType"); }
         public object getReplacementRules() { throw StandIn.NotServed("getReplacementRules"); }
         public void setReplacementRules(object rules) { throw StandIn.NotServed("setReplacementRules"); }

@@ -66,7 +66,7 @@ namespace Dictation.Tests
         }
 
         [Fact]
-        public void ProcessingDisplayShowsBetweenSpeechAndResultOnlyWhileEnabled()
+        public void ProcessingDisplayShowsBetweenSpeechAndResultUntilDisabled()
         {
             AsyncRecognizer recognizer = LogIn("drbusy");
             var shown = new List<bool>();
@@ -75,18 +75,18 @@ namespace Dictation.Tests
                 IntPtr handle = display.Handle;
                 display.VisibleChanged += (sender, e) => shown.Add(display.Visible);
                 display.setRecognizer(recognizer, null, null);
+                File.AppendAllText(EngineStandIn.StandIn.SpeechFile, "while enabled\n");
+                Assert.True(PumpUntil(() => shown.Count == 2), "the display did not show and hide again");
+                Assert.Equal(new[] { true, false }, shown);
+
+                display.setEnabled(false);
                 File.AppendAllText(EngineStandIn.StandIn.SpeechFile, "while disabled\n");
                 for (int i = 0; i < 10; i++)
                 {
                     Application.DoEvents();
                     Thread.Sleep(100);
                 }
-                Assert.Empty(shown);
-
-                display.setEnabled(true);
-                File.AppendAllText(EngineStandIn.StandIn.SpeechFile, "while enabled\n");
-                Assert.True(PumpUntil(() => shown.Count == 2), "the display did not show and hide again");
-                Assert.Equal(new[] { true, false }, shown);
+                Assert.Equal(2, shown.Count);
                 display.setRecognizer(null, null, null);
             }
         }

@@ -70,6 +70,7 @@ namespace Dictation.Tests
             logger.deleteOldLogs();
 
             Assert.StartsWith(FileSystem.GetWinUserCaptureLogDir(), logger.LogFile);
+            Assert.StartsWith("FD_CaptureLog", Path.GetFileName(logger.LogFile));
             string logged;
             using (var reader = new StreamReader(new FileStream(logger.LogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {

@@ -8,6 +8,7 @@ using BeldeRen;
 
 using DorriNia;
 using DesktopDictation;
+using DesktopDictation.Extensions;
 using FDConstants;
 
 namespace AMCUILibApplication
@@ -333,6 +334,9 @@ namespace AMCUILibApplication
         }
         void recognizer_resultFinalized(AsyncRecognizer rec, AsyncResult result)
         {
+            // While the recognizer sleeps, no result goes to the host.
+            if (rec.IsSleeping())
+                return;
 
 
             try

@@ -9,13 +9,13 @@ namespace DesktopDictation.NotificationDisplay
     /// <summary>
     /// A small window in the corner of the screen that says the speech just heard is being
     /// processed: shown from the moment speech is detected until its result arrives, while it is
-    /// enabled.
+    /// enabled, as it is from the start.
     /// </summary>
     public class ProcessingDictationForm : Form
     {
         private readonly ApplicationMonitor appMonitor_;
         private AsyncRecognizer recognizer_;
-        private volatile bool enabled_;
+        private volatile bool enabled_ = true;
 
         public ProcessingDictationForm(ApplicationMonitor appMonitor)
         {
