@@ -58,6 +58,7 @@ namespace EngineStandIn
             table[typeof(DorriNia.AsyncRecognizerFactoryClass)] = Creates(() => new RecognizerFactory());
             table[typeof(DorriNia.ObjectIdClass)] = Creates(() => new ObjectIdValue());
             table[typeof(DorriNia.UserWordClass)] = Creates(() => new Word());
+            table[typeof(DorriNia.AudioEventSourceClass)] = Creates(() => new AudioEventSource());
             table[typeof(Microsoft.Office.Interop.Outlook.ApplicationClass)] = Creates(() => new Outlook());
             table[typeof(SpMikeCtrl.SpeechMikeControlClass)] = Creates(() => new SpeechMike());
         }

@@ -2,11 +2,14 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using BeldeRen;
 using DesktopDictation;
 using DesktopDictation.Dictionary;
+using DesktopDictation.MicConfig;
 using DesktopDictation.Option;
 using DesktopDictation.ProfileTraining;
+using DesktopDictation.UI;
 using DorriNia;
 using Xunit;
 
@@ -75,6 +78,27 @@ namespace Dictation.Tests
             dictionary.RemoveWord("Nexium");
             Assert.Equal(new[] { "Zyrtec" }, ((object[])Saved(factory).getWords()).Cast<UserWord>().Select(word => word.getWrittenForm()));
             Assert.Equal(new[] { "Zyrtec" }, DictionaryCache.Singleton.Words);
+        }
+
+        [Fact]
+        public void CalibrationWindowSetsTheGainByTheEnginesFactorForWhatWasHeardAndMarksTheAdjustmentComplete()
+        {
+            FluencyFormFactory factory = LoggedInFactory("drgain");
+            AudioEventSource microphone = new AudioEventSourceClass();
+            microphone.setRecordingGain(60);
+            Assert.False(MicrophoneSensitivityForm.didCompleteGainAdjustment(factory.AmccProperties.UserSettings));
+
+            FluencyForm window = factory.RetrieveFluencyForm(FormIdentifier.MicSensitivity);
+            window.ShowInFront();
+            File.AppendAllText(EngineStandIn.StandIn.SpeechFile, "the quick brown fox jumps over the lazy dog and runs far away\n");
+            window.GetWrappedInstanceAs<MicrophoneCalibrationControl>().Controls.OfType<Button>().Single().PerformClick();
+            Assert.Equal(30, microphone.getRecordingGain());
+            Assert.True(MicrophoneSensitivityForm.didCompleteGainAdjustment(Saved(factory)));
+
+            FluencyForm nothingHeard = factory.RetrieveFluencyForm(FormIdentifier.MicSensitivity);
+            nothingHeard.ShowInFront();
+            nothingHeard.GetWrappedInstanceAs<MicrophoneCalibrationControl>().Controls.OfType<Button>().Single().PerformClick();
+            Assert.Equal(30, microphone.getRecordingGain());
         }
 
         [Fact]

@@ -1,10 +1,14 @@
+using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using DorriNia;
 
 namespace DesktopDictation.MicConfig
 {
     /// <summary>
-    /// Shows the text the speaker reads aloud while the microphone's sensitivity is adjusted.
+    /// Shows the text the speaker reads aloud while the engine adjusts the microphone's gain; Done
+    /// sets the recording gain by the factor the engine recommends for the time read.
     /// </summary>
     public class MicrophoneCalibrationControl : UserControl
     {
@@ -13,9 +17,14 @@ namespace DesktopDictation.MicConfig
         public MicrophoneCalibrationControl(FluencyFormFactory factory)
         {
             Size = new Size(380, 200);
+            AudioEventSource audio = new AudioEventSourceClass();
+            audio.startAggressiveGainAdjustment();
+            Stopwatch reading = Stopwatch.StartNew();
             var done = new Button { Text = "Done", Dock = DockStyle.Bottom };
             done.Click += (sender, e) =>
             {
+                float factor = audio.getRecommendedGainAdjustmentFactor((int)reading.ElapsedMilliseconds);
+                audio.setRecordingGain((int)Math.Round(audio.getRecordingGain() * factor));
                 AmccProperties speaker = factory.AmccProperties;
                 if (speaker.UserSettings != null)
                 {
