@@ -31,7 +31,6 @@ namespace Dictation.Tests
             Assert.Equal(FDMessages.msg_start_recog, start.command);
             Assert.Equal("field-7", start.message[0]);
             Assert.Equal(0x1234, start.data[0]);
-            Assert.NotEqual(FDMessages.msg_login, start.command);
         }
     }
 }

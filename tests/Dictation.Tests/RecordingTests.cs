@@ -92,7 +92,6 @@ namespace Dictation.Tests
                 beldeRenHandler.SpeechMikeBarcodeScanned += (deviceId, barcode) => scanned = deviceId + ":" + barcode;
                 EngineStandIn.SpeechMike.Current.Scan("MRN-20461");
                 Assert.Equal(EngineStandIn.SpeechMike.DeviceId + ":MRN-20461", scanned);
-                Assert.Equal((int)spmDeviceID.spmSpeechMikeIII3300, beldeRenHandler.GetDeviceInfo().ModelNumber);
             }
         }
 

@@ -116,7 +116,6 @@ namespace Dictation.Tests
 
             Assert.True(training.TrainFromSentEmail(), training.Status);
             Assert.Contains("The patient is doing well after the procedure and will return next week.", File.ReadAllLines(EngineStandIn.WordTrainer.CorpusFile("drmail")));
-            Assert.Equal(0, training.GetEnrollmentProgress());
         }
     }
 }

@@ -32,8 +32,6 @@ namespace DesktopDictation.DictationTarget
             InsertTextWords = getWords(insertText).Select(word => new Text(word)).ToArray();
             LeftContext = new Text(leftContext);
             RightContext = new Text(rightContext);
-            LeftQuotes = leftQuotes;
-            RightQuotes = rightQuotes;
 
             IsAutoAdjustmentEnabled = true;
             IsAutoSpacingEnabled = true;
@@ -45,8 +43,6 @@ namespace DesktopDictation.DictationTarget
         public Text LeftContext { get; private set; }
         public Text RightContext { get; private set; }
         public Text[] InsertTextWords { get; private set; }
-        public List<int> LeftQuotes { get; private set; }
-        public List<int> RightQuotes { get; private set; }
 
         public bool HasInsertTextWords
         {

@@ -15,7 +15,6 @@ namespace DesktopDictation.Enrollment
 
         private static readonly FormIdentifier[] Steps = { FormIdentifier.MicSelect, FormIdentifier.MicSensitivity, FormIdentifier.Enrollment };
 
-        private readonly ApplicationMonitor appMonitor_;
         private readonly FluencyFormFactory factory_;
         private readonly UserManager userManager_;
         private readonly UserSettings userSettings_;
@@ -23,7 +22,6 @@ namespace DesktopDictation.Enrollment
 
         public EnrollmentManager(ApplicationMonitor appMonitor, FluencyFormFactory factory, UserManager userManager, UserSettings userSettings)
         {
-            appMonitor_ = appMonitor;
             factory_ = factory;
             userManager_ = userManager;
             userSettings_ = userSettings;

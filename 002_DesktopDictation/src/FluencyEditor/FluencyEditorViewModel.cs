@@ -23,8 +23,6 @@ namespace DesktopDictation.FluencyEditor
         {
             dictationControl_ = dictationControl;
             repository_ = repository;
-            LaunchedViaIme = launchedViaIme_;
-            EnableRtfConvertKeys = enableRtfConvertKeys;
             Dictations = new ObservableCollection<string>(repository.List());
             NewCommand = new DelegateCommand("New", parameter => New());
             SaveCommand = new DelegateCommand("Save", parameter => Save());
@@ -34,8 +32,6 @@ namespace DesktopDictation.FluencyEditor
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public bool LaunchedViaIme { get; private set; }
-        public bool EnableRtfConvertKeys { get; private set; }
         public ObservableCollection<string> Dictations { get; private set; }
         public DelegateCommand NewCommand { get; private set; }
         public DelegateCommand SaveCommand { get; private set; }

@@ -13,13 +13,11 @@ namespace DesktopDictation.NotificationDisplay
     /// </summary>
     public class ProcessingDictationForm : Form
     {
-        private readonly ApplicationMonitor appMonitor_;
         private AsyncRecognizer recognizer_;
         private volatile bool enabled_ = true;
 
         public ProcessingDictationForm(ApplicationMonitor appMonitor)
         {
-            appMonitor_ = appMonitor;
             FormBorderStyle = FormBorderStyle.None;
             ShowInTaskbar = false;
             TopMost = true;

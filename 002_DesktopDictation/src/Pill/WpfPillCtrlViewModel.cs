@@ -16,7 +16,6 @@ namespace DesktopDictation.Pill
         public string DisplayText { get { return presence_ == null ? string.Empty : presence_.DisplayText; } }
         public string RecordingText { get { return presence_ == null ? string.Empty : presence_.RecordingText; } }
         public string TargetText { get { return presence_ == null ? null : presence_.TargetText; } }
-        public bool IsSignedIn { get { return presence_ != null && presence_.IsSignedIn; } }
 
         internal void Attach(PresenceCtrl presence)
         {
@@ -35,7 +34,7 @@ namespace DesktopDictation.Pill
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
             {
-                foreach (string property in new[] { "DisplayText", "RecordingText", "TargetText", "IsSignedIn" })
+                foreach (string property in new[] { "DisplayText", "RecordingText", "TargetText" })
                 {
                     handler(this, new PropertyChangedEventArgs(property));
                 }

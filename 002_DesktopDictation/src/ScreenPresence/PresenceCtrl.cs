@@ -31,7 +31,6 @@ namespace DesktopDictation.ScreenPresence
         public event EventHandler DisplayChanged;
 
         private readonly RecordingState recordingState_;
-        private readonly FieldManagerGoToSleep fieldManagerGoToSleep_;
         private readonly Label display_ = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
         private readonly TextBox user_ = new TextBox { Width = 90 };
         private readonly TextBox password_ = new TextBox { Width = 90, UseSystemPasswordChar = true };
@@ -51,7 +50,6 @@ namespace DesktopDictation.ScreenPresence
         public PresenceCtrl(RecordingState recordingState, FieldManagerGoToSleep fieldManagerGoToSleep)
         {
             recordingState_ = recordingState;
-            fieldManagerGoToSleep_ = fieldManagerGoToSleep;
             var bar = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
             bar.Controls.AddRange(new Control[] { display_, user_, password_, signIn_, record_, target_, menuButton_ });
             Controls.Add(bar);
@@ -71,11 +69,6 @@ namespace DesktopDictation.ScreenPresence
         public string DisplayText
         {
             get { return display_.Text; }
-        }
-
-        public bool IsSignedIn
-        {
-            get { return recognizer_ != null; }
         }
 
         public string RecordingText

@@ -43,13 +43,5 @@ namespace DesktopDictation.DictationTarget
             _ameSpeechControl.disconnect();
             _editCtrl = null;
         }
-
-        /// <summary>
-        /// A new, empty document with no audio.
-        /// </summary>
-        public void NewDocument()
-        {
-            loadNew();
-        }
     }
 }

@@ -12,11 +12,8 @@ namespace DesktopDictation.WPF
 
         public DelegateCommand(string name, Action<object> execute)
         {
-            Name = name;
             execute_ = execute;
         }
-
-        public string Name { get; private set; }
 
         public event EventHandler CanExecuteChanged
         {

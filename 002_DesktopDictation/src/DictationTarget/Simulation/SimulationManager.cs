@@ -13,7 +13,6 @@ namespace DesktopDictation.DictationTarget.Simulation
     {
         private const int LineIntervalMs = 1000;
 
-        private readonly ApplicationMonitor appMonitor_;
         private readonly DictationControl dictationControl_;
         private readonly string simulationFile_;
         private Thread player_;
@@ -21,7 +20,6 @@ namespace DesktopDictation.DictationTarget.Simulation
 
         public SimulationManager(ApplicationMonitor appMonitor, DesktopDictation.DictationTarget.DictationControl dictationControl, string simulationFile)
         {
-            appMonitor_ = appMonitor;
             dictationControl_ = (DictationControl)dictationControl;
             simulationFile_ = simulationFile;
         }

@@ -14,16 +14,12 @@ namespace DesktopDictation.CommandEditor.Controls
 
         public DraggableFDCommandControl(Command owner, FDCommandControl content, bool isNew)
         {
-            Owner = owner;
             ControlContent = content;
-            IsNew = isNew;
             InitializeComponent();
             StepContent.Content = content;
         }
 
-        public Command Owner { get; private set; }
         public FDCommandControl ControlContent { get; private set; }
-        public bool IsNew { get; private set; }
 
         private void Delete_Click(object sender, RoutedEventArgs e)
         {

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Windows.Input;
 using DesktopDictation.CommandEditor.ActionValues;
 using DesktopDictation.CommandEditor.Models;
@@ -6,22 +5,16 @@ using DesktopDictation.CommandEditor.Models;
 namespace DesktopDictation.CommandEditor.Controls.ViewModels
 {
     /// <summary>
-    /// View model for the key-press step: the keys recorded, as the step's value holds them.
+    /// View model for the key-press step: the step's value, which holds the keys recorded.
     /// </summary>
-    public class SimulateKeyPress_ViewModel : INotifyPropertyChanged
+    public class SimulateKeyPress_ViewModel
     {
         public SimulateKeyPress_ViewModel(CommandStep step)
         {
             KeyPressActionVal = (KeyPressActionValue)step.ActionValue;
-            KeyPressActionVal.PropertyChanged += (sender, e) => OnPropertyChanged("SimKeys");
         }
 
         public KeyPressActionValue KeyPressActionVal { get; private set; }
-
-        public string SimKeys
-        {
-            get { return KeyPressActionVal.SimKeys; }
-        }
 
         /// <summary>
         /// Records a key with the modifiers held; the first key after a click on the step
@@ -38,16 +31,6 @@ namespace DesktopDictation.CommandEditor.Controls.ViewModels
             if ((modifiers & ModifierKeys.Shift) != 0) keys |= System.Windows.Forms.Keys.Shift;
             if ((modifiers & ModifierKeys.Alt) != 0) keys |= System.Windows.Forms.Keys.Alt;
             KeyPressActionVal.AddKey(new VirtualKey(keys));
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        private void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            }
         }
     }
 }
