@@ -67,10 +67,17 @@ namespace DesktopDictation
                 retrieveACWithFocus(dictationAppWin);
             };
             // Started asynchronously so GetInstance does not block for up to 2 s. EndInvoke is
-            // called to complete the async call, and it rethrows anything the retrieval threw.
+            // called to complete the async call; anything the retrieval threw is logged there.
             acRetrieverAction.BeginInvoke(iar =>
             {
-                acRetrieverAction.EndInvoke(iar);
+                try
+                {
+                    acRetrieverAction.EndInvoke(iar);
+                }
+                catch (Exception ex)
+                {
+                    Logging.writeLine("ApplicationJava::retrieveACWithFocus exception", ex);
+                }
             } , null);
 
             ResetSelectionBeforeCorrection();
