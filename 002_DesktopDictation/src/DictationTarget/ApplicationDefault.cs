@@ -3030,6 +3030,13 @@ namespace DesktopDictation.DictationTarget
                             moveCt -= _cache.SelObj.Text.Length - 1;
                         }
                         break;
+                    case SelectionLeftRightKeyPressCaretLocation.DirectionEndPointPlusOne:
+                        if (useLeftArrowKey)
+                        {
+                            // for Left arrow key press, the first press lands one character left of the selection start...
+                            moveCt -= _cache.SelObj.Text.Length;
+                        }
+                        break;
                     // Unknown behaviour sends the plain count and may land off by one; the cache
                     // is still updated as if it did not.
                     case SelectionLeftRightKeyPressCaretLocation.Unknown:
