@@ -927,9 +927,9 @@ namespace DesktopDictation.DictationTarget
 
 			Rectangle caretRect;
 			var success = ScreenLocation.GetClientCaretRectangle(out caretRect);
-			// The result is Rectangle.Empty when the call reports success and the rectangle when
-			// it does not. This is the reverse of the documented return.
-			return (success) ? Rectangle.Empty : caretRect;
+			// The result is the rectangle when the call reports success and Rectangle.Empty when
+			// it does not.
+			return (success) ? caretRect : Rectangle.Empty;
 		}
 
 		/// <summary>
