@@ -221,6 +221,7 @@ namespace DesktopDictation.DictationTarget
                initbusy = true;
            }
 
+            bool retryCleared = false;
             try // finally
             {
                 try                
@@ -287,6 +288,7 @@ namespace DesktopDictation.DictationTarget
                         lock (mylock) 
                         {
                             initbusy = false;
+                            retryCleared = true;
                             log.DebugFormat("[pid:{0}] Initialize: reinit, initbusy=false", procId_);
                         }
                         reinitTimer.Start();
@@ -295,9 +297,9 @@ namespace DesktopDictation.DictationTarget
             }
             finally
             {
-                // initbusy is read outside the lock. The retry path has already cleared it, so the
-                // flag is never cleared twice.
-                if (initbusy)
+                // If the retry path has already cleared initbusy, another run may own it now, so
+                // it is cleared here only when this run did not clear it already.
+                if (!retryCleared)
                 {
                     lock (mylock) 
                     {
@@ -411,7 +413,8 @@ namespace DesktopDictation.DictationTarget
         /// </summary>
         public void Close()
         {
-            // Throws NullReferenceException if Create returned null in the constructor.
+            // Nothing to close if Create returned null in the constructor.
+            if (remoteControl == null) return;
             remoteControl.Close();
         }
 
