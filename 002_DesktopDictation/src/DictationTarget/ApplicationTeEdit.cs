@@ -205,6 +205,10 @@ namespace DesktopDictation.DictationTarget
 
 			string text = GetText();
 			string selectedText = GetSelectedText(text);
+			if (string.IsNullOrEmpty(selectedText))
+			{
+				return;
+			}
 			string newText = selectedText.ToUpper();
 			InsertText(newText);
 		}
@@ -215,6 +219,10 @@ namespace DesktopDictation.DictationTarget
 
 			string text = GetText();
 			string selectedText = GetSelectedText(text);
+			if (string.IsNullOrEmpty(selectedText))
+			{
+				return;
+			}
 			string newText = selectedText.ToLower();
 			InsertText(newText);
 		}
@@ -225,6 +233,10 @@ namespace DesktopDictation.DictationTarget
 
 			string text = GetText();
 			string selectedText = GetSelectedText(text);
+			if (string.IsNullOrEmpty(selectedText))
+			{
+				return;
+			}
 			// ToTitleCase leaves all-capital words as they are, so the text is lowered first; "ABC
 			// def" becomes "Abc Def".
 			string newText = Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(selectedText.ToLower());
@@ -1483,6 +1495,7 @@ namespace DesktopDictation.DictationTarget
 		/// </summary>
 		void KillSelectionBug(bool killOnlyWhenCaretVisible)
 		{
+			int previousScrollPos = _lastScrollPos;
 			if (HasScrollPosChanged())
 			{
 				bool isCaretVisible = ApplicationBase.IsCaretVisible();
@@ -1493,6 +1506,10 @@ namespace DesktopDictation.DictationTarget
 					Logging.writeLine("ApplicationTeEdit::KillSelectionBug - Killing selection bug");
 					PostCommand(ID_REPAGINATE);
 					Thread.Sleep(500);
+				}
+				else
+				{
+					_lastScrollPos = previousScrollPos;
 				}
 			}
 		}
