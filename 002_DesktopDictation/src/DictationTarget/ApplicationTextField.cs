@@ -198,9 +198,8 @@ namespace DesktopDictation.DictationTarget
             _dictationAppWin = dictationAppWin;
             _dictationWindow = dictationAppWin != null ? dictationAppWin.WindowHandle : IntPtr.Zero;
             _topWindowTitle = dictationAppWin != null ? dictationAppWin.GetTopWindowTitle() : string.Empty;
-            // The handle is read directly from dictationAppWin here, so this line requires a
-            // non-null window.
-            _autoIt = new AutoItHelper(_dictationAppWin.WindowHandle, 200);
+            // The handle computed above is used here, so a null window gives a zero handle.
+            _autoIt = new AutoItHelper(_dictationWindow, 200);
 
             // Both settings start at 2 for every field, and SetProperty can change them later.
             _textControl.NumNewLinesAfterParagraph = 2;
@@ -799,7 +798,7 @@ namespace DesktopDictation.DictationTarget
 
                     // Find next text starting at cursor.
                     Int32 newStart, newEnd;
-                    Boolean foundText = FindText(text, true, false, true, out newStart, out newEnd);
+                    Boolean foundText = FindText(text, false, true, true, out newStart, out newEnd);
                     if (foundText)
                     {
                         // Reset selection to new range.
