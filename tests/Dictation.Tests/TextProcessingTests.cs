@@ -40,6 +40,7 @@ namespace Dictation.Tests
             Assert.Equal("First one here.", DictationTextProcessing.GetPreviousSentence(text, 20, true, out start, out end));
             Assert.Equal("New paragraph starts.", DictationTextProcessing.GetNextParagraph(text, 5, true, out start, out end));
             Assert.Equal("is here", DictationTextProcessing.GetNextWords(text, 27, 2, true, out start, out end));
+            Assert.Equal("No stop here", DictationTextProcessing.GetCurrentSentence("No stop here\r\nNext line.", 12, true, out start, out end));
         }
     }
 }

@@ -1419,7 +1419,7 @@ namespace DesktopDictation.DictationTarget
 						}
 					}
 
-					string rightWordTrimmed = rightWord.TrimEnd(new char[] { });
+					string rightWordTrimmed = rightWord.TrimEnd(new char[] { ' ', '\t' });
 					char rightWordTrimmedFirstChar = rightWordTrimmed != string.Empty ? rightWordTrimmed[0] : char.MinValue;
 					// A sentence never extends across a line break, which stays outside the range.
 					if (IsCarriageReturnOrNewLine(rightWordTrimmedFirstChar))
