@@ -49,13 +49,12 @@ namespace DesktopDictation
             {
                 lock (lockObject_)
                 {
-                    if (workerThread_ != null && workerThread_.IsAlive)
+                    if (workerThread_ == null || !workerThread_.IsAlive)
                     {
-                        Thread.Sleep(20);
-                        continue;
+                        break;
                     }
                 }
-                break;
+                Thread.Sleep(20);
             }
         }
 
