@@ -107,8 +107,10 @@ namespace DesktopDictation.Scripts
                         throw new Exception(string.Format("Script does not contain a type that implements {0}", typeof(IApplicationHandlerScript)));
                     }
 
-                    _appHandlerScript = (IApplicationHandlerScript)Activator.CreateInstance(appHandlerType);
-                    _appHandlerScript.Load(fieldManagerScript, scriptUtils);
+                    IApplicationHandlerScript appHandlerScript = (IApplicationHandlerScript)Activator.CreateInstance(appHandlerType);
+                    _appHandlerScript = null;
+                    appHandlerScript.Load(fieldManagerScript, scriptUtils);
+                    _appHandlerScript = appHandlerScript;
             }
             catch (Exception e)
             {
