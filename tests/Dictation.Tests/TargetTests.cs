@@ -44,6 +44,7 @@ namespace Dictation.Tests
             Assert.Equal(ScriptedApplicationHandler.SupportedApplication.IE, received.Application);
             Assert.Equal(script.Code, received.Script.Code);
             Assert.Equal(script.Signature, received.Script.Signature);
+            Assert.Equal(ScriptedApplicationHandler.SupportedApplication.IE, ScriptedApplicationHandler.CloneShallow(sent)["notes"].Application);
 
             var merged = ScriptedApplicationHandler.Merge(
                 new Dictionary<string, ScriptedApplicationHandler> { { "notes", new ScriptedApplicationHandler("notes", "Parent", null) }, { "chart", new ScriptedApplicationHandler("chart", "Chart", null) } },

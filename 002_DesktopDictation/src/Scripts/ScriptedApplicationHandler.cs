@@ -156,11 +156,11 @@ namespace DesktopDictation.Scripts
         /// <returns></returns>
         public ScriptedApplicationHandler CloneDeep()
         {
-            // The clone leaves out Application, FocusWindowHandle and FieldManager. It copies
-            // TopWindowHandle.
+            // The clone leaves out FocusWindowHandle and FieldManager. It copies
+            // Application and TopWindowHandle.
             var newScript = this.Script.CloneDeep();
 
-            var app = new ScriptedApplicationHandler(Name, WindowTitle, newScript) { InheritedFrom = InheritedFrom, TopWindowHandle = TopWindowHandle };
+            var app = new ScriptedApplicationHandler(Name, WindowTitle, newScript) { Application = Application, InheritedFrom = InheritedFrom, TopWindowHandle = TopWindowHandle };
             return app;
         }
 
