@@ -161,7 +161,7 @@ namespace DesktopDictation.CommandEditor.Controls
             for (int i = 0; i < this.MainListView.Items.Count; ++i)
             {
                 ListViewItem item = this.GetListViewItem(i);
-                if (this.IsMouseOverTarget(item, getPosition))
+                if (item != null && this.IsMouseOverTarget(item, getPosition))
                 {
                     index = i;
                     break;
