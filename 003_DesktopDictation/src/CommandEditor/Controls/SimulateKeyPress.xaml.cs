@@ -30,12 +30,13 @@ namespace DesktopDictation.CommandEditor.Controls
         /// </summary>
         void TextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl || e.Key == Key.LeftShift || e.Key == Key.RightShift || e.Key == Key.LeftAlt || e.Key == Key.RightAlt)
+            Key pressed = e.Key == Key.System ? e.SystemKey : e.Key;
+            if (pressed == Key.LeftCtrl || pressed == Key.RightCtrl || pressed == Key.LeftShift || pressed == Key.RightShift || pressed == Key.LeftAlt || pressed == Key.RightAlt)
             {
-                if (!_currentModifierKeys.Contains(e.Key))
-                    _currentModifierKeys.Add(e.Key);
+                if (!_currentModifierKeys.Contains(pressed))
+                    _currentModifierKeys.Add(pressed);
             }
-            else if (e.Key == Key.System)
+            else if (pressed == Key.System)
             {
                 if (!_currentModifierKeys.Contains(Key.LeftAlt) && !_currentModifierKeys.Contains(Key.RightAlt))
                     _currentModifierKeys.Add(Key.LeftAlt);
@@ -62,7 +63,7 @@ namespace DesktopDictation.CommandEditor.Controls
                 }
                 // InitialClick is passed only on the first key after a click and is cleared after
                 // it.
-                vm.AddKey(e.Key, mk, KeyPress_TextBox.InitialClick);
+                vm.AddKey(pressed, mk, KeyPress_TextBox.InitialClick);
                 KeyPress_TextBox.InitialClick = false;
             }
             e.Handled = true;
@@ -79,7 +80,7 @@ namespace DesktopDictation.CommandEditor.Controls
         {
             // The list only shrinks on KeyUp. A key released while focus is elsewhere stays
             // tracked.
-            _currentModifierKeys.Remove(e.Key); Console.WriteLine(_currentModifierKeys.Count.ToString());
+            _currentModifierKeys.Remove(e.Key == Key.System ? e.SystemKey : e.Key); Console.WriteLine(_currentModifierKeys.Count.ToString());
         }
 
         /// <summary>
@@ -89,7 +90,8 @@ namespace DesktopDictation.CommandEditor.Controls
         private void copy_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             mk = ModifierKeys.Control;
-            _currentModifierKeys.Add(Key.LeftCtrl);
+            if (!_currentModifierKeys.Contains(Key.LeftCtrl) && !_currentModifierKeys.Contains(Key.RightCtrl))
+                _currentModifierKeys.Add(Key.LeftCtrl);
             vm.AddKey(Key.C, mk, KeyPress_TextBox.InitialClick);
             KeyPress_TextBox.InitialClick = false;
         }
@@ -98,7 +100,8 @@ namespace DesktopDictation.CommandEditor.Controls
         private void cut_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             mk = ModifierKeys.Control;
-            _currentModifierKeys.Add(Key.LeftCtrl);
+            if (!_currentModifierKeys.Contains(Key.LeftCtrl) && !_currentModifierKeys.Contains(Key.RightCtrl))
+                _currentModifierKeys.Add(Key.LeftCtrl);
             vm.AddKey(Key.X, mk, KeyPress_TextBox.InitialClick);
             KeyPress_TextBox.InitialClick = false;
         }
@@ -106,7 +109,8 @@ namespace DesktopDictation.CommandEditor.Controls
         private void paste_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             mk = ModifierKeys.Control;
-            _currentModifierKeys.Add(Key.LeftCtrl);
+            if (!_currentModifierKeys.Contains(Key.LeftCtrl) && !_currentModifierKeys.Contains(Key.RightCtrl))
+                _currentModifierKeys.Add(Key.LeftCtrl);
             vm.AddKey(Key.V, mk, KeyPress_TextBox.InitialClick);
             KeyPress_TextBox.InitialClick = false;
         }
@@ -114,7 +118,8 @@ namespace DesktopDictation.CommandEditor.Controls
         private void undo_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             mk = ModifierKeys.Control;
-            _currentModifierKeys.Add(Key.LeftCtrl);
+            if (!_currentModifierKeys.Contains(Key.LeftCtrl) && !_currentModifierKeys.Contains(Key.RightCtrl))
+                _currentModifierKeys.Add(Key.LeftCtrl);
             vm.AddKey(Key.Z, mk, KeyPress_TextBox.InitialClick);
             KeyPress_TextBox.InitialClick = false;
         }
@@ -122,7 +127,8 @@ namespace DesktopDictation.CommandEditor.Controls
         private void ctrlA_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             mk = ModifierKeys.Control;
-            _currentModifierKeys.Add(Key.LeftCtrl);
+            if (!_currentModifierKeys.Contains(Key.LeftCtrl) && !_currentModifierKeys.Contains(Key.RightCtrl))
+                _currentModifierKeys.Add(Key.LeftCtrl);
             vm.AddKey(Key.A, mk, KeyPress_TextBox.InitialClick);
             KeyPress_TextBox.InitialClick = false;
         }
