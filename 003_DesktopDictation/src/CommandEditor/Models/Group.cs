@@ -112,7 +112,8 @@ namespace DesktopDictation.CommandEditor.Models
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                _isDirty = true;
+                if (propertyName != "isDirty")
+                    _isDirty = true;
             }
         }
         #endregion
