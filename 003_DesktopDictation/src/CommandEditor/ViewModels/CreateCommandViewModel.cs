@@ -69,13 +69,10 @@ namespace DesktopDictation.CommandEditor.ViewModels {
 
 
         /// <summary>
-        /// Adds the command to Group every time it is called. ResetNextPage's IndexOf check then
-        /// finds it and does not add it again.
+        /// Names the command; ResetNextPage adds it to Group only if it is not there yet.
         /// </summary>
         public void ResetNewCommand() {
             this._newTextCommand.CommandName = this.CommandName;
-            this._newTextCommand.Owner = this.Group;
-            this.Group.Commands.Add(this._newTextCommand);
             this.ResetNextPage();
 
         }
