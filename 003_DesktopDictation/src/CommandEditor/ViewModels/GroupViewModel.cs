@@ -186,7 +186,7 @@ namespace DesktopDictation.CommandEditor.ViewModels
 
         /// <summary>
         /// A newIndex of -1 means the command was dropped past the last item. A command from
-        /// another group is removed from its owner, and a clone is inserted here, at the top when
+        /// another group is removed from its owner, and a clone is inserted here, at the end when
         /// the index is -1. A command already in this group is moved, to the last slot when the
         /// index is -1. For example, with 4 commands, -1 moves it to index 3.
         /// </summary>
@@ -217,7 +217,7 @@ namespace DesktopDictation.CommandEditor.ViewModels
                 if (newIndex==-1)
                 {
                     //this is when the user drops it at the end of the list
-                    newIndex = 0;
+                    newIndex = _group.Commands.Count;
                 }
                 _group.InsertACommand(draggableFDCommand, newIndex);
             }
