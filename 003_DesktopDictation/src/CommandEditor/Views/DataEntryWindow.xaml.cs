@@ -64,7 +64,8 @@ namespace DesktopDictation.CommandEditor.Views
         /// </summary>
         private void Grid_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         private string _controlType = string.Empty;
