@@ -26,6 +26,8 @@ namespace DesktopDictation.MacroEditor
 		{
 			if( disposing )
 			{
+				MacroSerialization.CustomDeserializationFailed -=
+					new MacroSerialization.CustomDeserializationHandler(Display);
 				if( components != null )
 					components.Dispose();
 			}
