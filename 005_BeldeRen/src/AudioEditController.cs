@@ -46,7 +46,7 @@ namespace BeldeRen
             _rec = rec;
             _ameSpeechControl = ameSpeechControl;
 
-            context = new SynchronizationContext();
+            context = SynchronizationContext.Current ?? new SynchronizationContext();
         }
 
 
