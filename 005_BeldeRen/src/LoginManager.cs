@@ -932,7 +932,7 @@ namespace BeldeRen
             {
               attemptLogin(args, true);
 
-              if (args.ServerConnection != null)
+              if (args.ServerConnection != null && previousCurrentProfileChangedEventArgs_ == args)
                 {
                     _serverConnection = (serverConnection)args.ServerConnection;
 
