@@ -35,10 +35,6 @@ namespace DuplexPipeChannel
                     msg.Write(buffer, 0, bytesRead);
                 } while (!Pipe.IsMessageComplete);
 
-                // read the remaining bytes
-                bytesRead = Pipe.Read(buffer, 0, buffer.Length);
-                msg.Write(buffer, 0, bytesRead);
-
                 return msg.ToArray();
         }
 
