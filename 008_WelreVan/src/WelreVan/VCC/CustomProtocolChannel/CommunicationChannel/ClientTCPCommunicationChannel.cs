@@ -60,6 +60,8 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
         {
             channel.GetStream().Close();
             channel.Close();
+            channel = new TcpClient();
+            this.IsOpened = false;
         }
 
         private static long ConvertIPToLong(string ipAddress)
