@@ -92,10 +92,13 @@ namespace FluencyDirect.TextControlServer
 			{
 				// Set before disposing the timer, so a callback already running skips both its
 				// sweep and its re-arm.
-				_stopTimer = true;
+				lock (_textControlsLock)
+				{
+					_stopTimer = true;
 
-				_unregisterInactiveTextControlsTimer.Dispose();
-				_unregisterInactiveTextControlsTimer = null;
+					_unregisterInactiveTextControlsTimer.Dispose();
+					_unregisterInactiveTextControlsTimer = null;
+				}
 			}
 			if(_activeObjectId > 0)
 			{
@@ -196,9 +199,12 @@ namespace FluencyDirect.TextControlServer
 			{
 				// Re-arm only while the server is alive; otherwise Change would be called on a
 				// disposed or null timer.
-				if(!_stopTimer)
+				lock (_textControlsLock)
 				{
-					_unregisterInactiveTextControlsTimer.Change(UnregisterTimerInterval_Milliseconds, Timeout.Infinite);
+					if(!_stopTimer)
+					{
+						_unregisterInactiveTextControlsTimer.Change(UnregisterTimerInterval_Milliseconds, Timeout.Infinite);
+					}
 				}
 			}
 		}
