@@ -981,6 +981,10 @@ namespace DesktopDictation
         protected override void DoUppercaseSelection()
         {
             string selText = GetSelectedText();
+            if (string.IsNullOrEmpty(selText))
+            {
+                return;
+            }
             string newSelText = selText.ToUpper();
 
             InsertText(newSelText);
@@ -989,6 +993,10 @@ namespace DesktopDictation
         protected override void DoLowercaseSelection()
         {
             string selText = GetSelectedText();
+            if (string.IsNullOrEmpty(selText))
+            {
+                return;
+            }
             string newSelText = selText.ToLower();
 
             InsertText(newSelText);
@@ -997,6 +1005,10 @@ namespace DesktopDictation
         protected override void DoPropercaseSelection()
         {
             string selText = GetSelectedText();
+            if (string.IsNullOrEmpty(selText))
+            {
+                return;
+            }
 
             // NOTE: ToTitleCase this requires all lower case first.
             string newSelText = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(selText.ToLower());

@@ -169,6 +169,8 @@ namespace DesktopDictation.DictationTarget
 		protected override void DoUppercaseSelection()
 		{
 			string selText = this.GetSelectedText();
+			if ( string.IsNullOrEmpty(selText) )
+				return;
 			string newText = selText.ToUpper();
 			this.InsertText(newText);
 		}
@@ -176,6 +178,8 @@ namespace DesktopDictation.DictationTarget
 		protected override void DoLowercaseSelection()
 		{
 			string selText = this.GetSelectedText();
+			if ( string.IsNullOrEmpty(selText) )
+				return;
 			string newText = selText.ToLower();
 			this.InsertText(newText);
 		}
@@ -183,6 +187,8 @@ namespace DesktopDictation.DictationTarget
 		protected override void DoPropercaseSelection()
 		{
 			string selText = this.GetSelectedText();
+			if ( string.IsNullOrEmpty(selText) )
+				return;
 			string newText = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(selText.ToLower());
 			this.InsertText(newText);
 		}

@@ -1862,6 +1862,8 @@ namespace DesktopDictation.DictationTarget
 
                 _textControl.KillBugs();
                 string text = GetSelectedText();
+                if (String.IsNullOrEmpty(text))
+                    return;
                 string tmp = text.ToUpper();
                 // Inserting over the selection replaces it with the converted text.
                 _textControl.InsertText(tmp);
@@ -1885,6 +1887,8 @@ namespace DesktopDictation.DictationTarget
 
                 _textControl.KillBugs();
                 string text = GetSelectedText();
+                if (String.IsNullOrEmpty(text))
+                    return;
                 string tmp = text.ToLower();
                 _textControl.InsertText(tmp);
             }
@@ -1907,6 +1911,8 @@ namespace DesktopDictation.DictationTarget
 
                 _textControl.KillBugs();
                 string text = GetSelectedText();
+                if (String.IsNullOrEmpty(text))
+                    return;
                 // The text is lower-cased first because TextInfo.ToTitleCase leaves words that are
                 // entirely upper case unchanged. Example: "HELLO world" becomes "Hello World" only
                 // after lowering.
