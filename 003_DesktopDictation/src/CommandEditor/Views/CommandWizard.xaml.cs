@@ -168,7 +168,8 @@ namespace DesktopDictation.CommandEditor.Views
 
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove();
         }
 
         /// <summary>
