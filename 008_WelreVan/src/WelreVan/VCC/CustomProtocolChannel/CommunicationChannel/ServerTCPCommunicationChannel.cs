@@ -75,6 +75,7 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             channel.GetStream().Close();
             channel.Close();
             this.server.Stop();
+            this.IsOpened = false;
         }
 
         private static long ConvertIPToLong(string ipAddress)
