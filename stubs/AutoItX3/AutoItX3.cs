@@ -1,4 +1,4 @@
-// Stand-in for the AutoItX interop that the macro key sender (003 AutoItWrapper) calls, which no
+// Stand-in for the AutoItX interop that the macro key sender (Macros.AutoItWrapper) calls, which no
 // package serves: the COM object bound late by its registered name, and the DLL's exports. Both
 // exist only on Windows with AutoItX installed.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the engine's audio event source (behind AudioEventSourceClass in 006_DorriNia), the
+// Stand-in for the engine's audio event source (behind AudioEventSourceClass in DorriNia), the
 // microphone's side of the engine, which can't be had: it keeps the recording gain it is given, and
 // its gain adjustment listens to the lines appended to the speech file.
 using System;

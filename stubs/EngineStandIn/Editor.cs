@@ -1,4 +1,4 @@
-// Stand-in for the editor control (behind 012_EvnoRexEditCtrl2Lib), a COM control that can't be
+// Stand-in for the editor control (behind EvnoRexEditCtrl2Lib), a COM control that can't be
 // had, and for the engine's speech control that joins it to a recognizer (AmeSpeechControl). The
 // editor keeps its text, its selection, and its audio as a length in milliseconds; each dictated
 // piece remembers which audio it came with. The speech control inserts what the recognizer

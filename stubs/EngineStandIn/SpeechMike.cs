@@ -7,7 +7,7 @@ using SpMikeCtrl;
 namespace EngineStandIn
 {
     /// <summary>
-    /// Stand-in for the dictation microphone's control (behind 014_SpMikeCtrl), a device that
+    /// Stand-in for the dictation microphone's control (behind SpMikeCtrl), a device that
     /// can't be had: once activated one microphone (device 1) is connected; Press and Scan raise
     /// its button and barcode events to the sinks advised on its connection point, and Leds holds
     /// the LED states the program set.

@@ -1,5 +1,5 @@
-// Stand-in for the speech engine's COM server (behind 006_DorriNia), for Outlook and for the dictation
-// microphone's control (014_SpMikeCtrl), which can't be
+// Stand-in for the speech engine's COM server (behind DorriNia), for Outlook and for the dictation
+// microphone's control (SpMikeCtrl), which can't be
 // had here. Register() plugs managed stand-ins in behind the [ComImport] classes that the program
 // creates with `new`, through Mono's creation callbacks; the interop assemblies stay unchanged.
 using System;
