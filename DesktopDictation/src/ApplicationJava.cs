@@ -1038,7 +1038,7 @@ namespace DesktopDictation
                     return;
                 }
                 total = total + sleepTime;
-                Thread.Sleep(200);
+                Thread.Sleep(sleepTime);
             }
         }
 

@@ -45,9 +45,9 @@ namespace FDProcess
 		/// Private messages just above WM_USER. They must not clash with each other or with the
 		/// launcher's WM_USER command message.
 		/// </summary>
-		internal const int WM_PROCESS_PENDING = 0x0400 + 1;
-		internal const int WM_PROCESS_RECOGNIZED = 0x0400 + 2;
-		internal const int WM_PROCESS_CHECKKEEPALIVE = 0x0400 + 3;
+		internal const int WM_PROCESS_PENDING = WM_USER + 1;
+		internal const int WM_PROCESS_RECOGNIZED = WM_USER + 2;
+		internal const int WM_PROCESS_CHECKKEEPALIVE = WM_USER + 3;
 
 		// inter Process Message Structure
 		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]
