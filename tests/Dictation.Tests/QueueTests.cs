@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using System.Threading.Tasks;
 using WelreVan.VCC.CustomProtocolChannel.Concurrent.Queues;
 using WelreVan.VCC.CustomProtocolChannel.Test.QueueTest;
@@ -28,6 +30,22 @@ namespace Dictation.Tests
             Assert.False(queue.Enqueue(8, 50));
             Assert.True(queue.Dequeue(50, out item));
             Assert.Equal(7, item);
+        }
+
+        [Fact]
+        public void UntimedDequeueKeepsWaitingWhenAnotherConsumerTookTheItem()
+        {
+            var queue = new SafeBlockingQueue<int>(3);
+            Func<Task<bool>> consume = () => Task.Run(() => { int item; return queue.Dequeue(out item) && item > 0; });
+            Task<bool> first = consume(), second = consume();
+            Thread.Sleep(300);
+            Assert.True(queue.Enqueue(1));
+            Assert.Equal(0, Task.WaitAny(new Task[] { Task.WhenAny(first, second), Task.Delay(5000) }));
+            Thread.Sleep(300);
+            Assert.False(first.IsCompleted && second.IsCompleted, "the second consumer gave up on an empty queue");
+            Assert.True(queue.Enqueue(2));
+            Assert.True(Task.WhenAll(first, second).Wait(5000));
+            Assert.True(first.Result && second.Result);
         }
     }
 }

@@ -189,10 +189,9 @@ namespace WelreVan.VCC.CustomProtocolChannel.Concurrent.Queues
             result = default(T);
             lock (queueLock)
             {
-                // Only one wait, with no timeout. Any Pulse on queueLock ends it, including the
-                // one from Clear, so Count is checked again below and false is returned when the
-                // queue is still empty.
-                if (queue.Count == 0)
+                // Waits, with no timeout, until an item is there. A Pulse on queueLock that finds
+                // the queue still empty (from Clear, or from another consumer's Dequeue) waits again.
+                while (queue.Count == 0)
                 {
                     //if queue is empty, wait on the synchronized block till someone notifies that
                     //it is ok to pull things off the queue
@@ -209,8 +208,8 @@ namespace WelreVan.VCC.CustomProtocolChannel.Concurrent.Queues
                     ok = true;
                 }
 
-                // Pulses even when nothing was removed, so a waiting producer or consumer is woken
-                // to recheck the count.
+                // Pulses after the removal, so a waiting producer or consumer is woken to recheck
+                // the count.
                 Monitor.Pulse(queueLock);
             }
             return ok;
