@@ -14,7 +14,7 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
         public enum ChannelStatus
         {
             /// <summary>
-            /// The values 0, 1 and 2 are matched against the absolute value of a non-positive
+            /// The values 0 and 1 are matched against the absolute value of a non-positive
             /// IsChannelReady result, so their order must not change.
             /// </summary>
             DriverNotLoaded,
@@ -58,9 +58,10 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
                 return ChannelStatus.Ready;
             }
             // Example: 0 maps to DriverNotLoaded, -1 to ChannelNotConnected, and anything beyond
-            // -3 to Unknown. Math.Abs throws OverflowException for int.MinValue.
+            // to Unknown, as only a positive result is Ready. Math.Abs throws OverflowException
+            // for int.MinValue.
             int _rv = Math.Abs(rv);
-            if (Enum.IsDefined(typeof(ChannelStatus), _rv))
+            if (_rv < (int)ChannelStatus.Ready && Enum.IsDefined(typeof(ChannelStatus), _rv))
             {
                 return (ChannelStatus)_rv;
             }
