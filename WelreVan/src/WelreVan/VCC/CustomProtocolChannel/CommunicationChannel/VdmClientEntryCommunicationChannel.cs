@@ -57,9 +57,9 @@ namespace WelreVan.VCC.CustomProtocolChannel.CommunicationChannel
             {
                 return ChannelStatus.Ready;
             }
-            // Example: 0 maps to DriverNotLoaded, -1 to ChannelNotConnected, and anything beyond
-            // to Unknown, as only a positive result is Ready. Math.Abs throws OverflowException
-            // for int.MinValue.
+            // Example: 0 maps to DriverNotLoaded, -1 to ChannelNotConnected, and -2 or below to
+            // Unknown, as only a positive result is Ready. Math.Abs throws OverflowException for
+            // int.MinValue.
             int _rv = Math.Abs(rv);
             if (_rv < (int)ChannelStatus.Ready && Enum.IsDefined(typeof(ChannelStatus), _rv))
             {
